@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections;
+
+public class WakeUpMarkMgr : MonoBehaviour {
+
+	private static WakeUpMarkMgr instance = null;
+	public static WakeUpMarkMgr Instance{
+		get{
+			return instance; 			
+		}
+	}
+	
+	public WakeUpMarkMgr(){
+		instance = this;
+	}
+	
+	public GameObject wakeUpPrefab;
+	ObjectPool<GameObject> objectPool;
+	
+	readonly Vector3 margin = new Vector3(270f, 54f, 0f);
+
+	public void Init(short objCnt){
+		objectPool = new ObjectPool<GameObject>(objCnt, MakeWakeUpMark, false);
+	}
+	
+	GameObject MakeWakeUpMark(){
+		
+		GameObject wakeUp = Instantiate(wakeUpPrefab) as GameObject;
+			wakeUp.transform.parent = transform;
+			wakeUp.transform.localScale = Vector3.one;
+			wakeUp.transform.localPosition = Vector3.zero;
+			wakeUp.SetActive(false);
+		
+		return wakeUp;
+	}
+	
+	public void InactiveWakeUp(GameObject wakeUpObj){
+		wakeUpObj.SetActive(false);
+		objectPool.Push(wakeUpObj);
+	}
+	
+	public GameObject ActiveWakeUp(Transform target){
+		GameObject wakeUpObj = objectPool.Pop();
+		wakeUpObj.SetActive(true);
+		wakeUpObj.name = string.Format("WakeUpMark({0})", target.name);
+		
+		StartCoroutine(FllowTarget(target, wakeUpObj));
+		
+		return wakeUpObj;
+	}
+	
+	IEnumerator FllowTarget(Transform target, GameObject wakeUpObj){
+		while(wakeUpObj.activeSelf){
+			wakeUpObj.transform.parent = target;
+			wakeUpObj.transform.localPosition = margin;
+			wakeUpObj.transform.parent = transform;
+			yield return new WaitForEndOfFrame();
+		}
+	}
+}
