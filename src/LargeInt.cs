@@ -186,7 +186,7 @@ public class LargeInt {
 		no1.Relocation();
 		no2.Relocation();
 
-		if (no1.sign == no2.sign && no1.minUnit == no2.minUnit) {
+		if (no1.sign == no2.sign && no1.minUnit == no2.minUnit && no1.maxUnit == no2.maxUnit) {
 			for (int i = no1.minUnit; i <= no1.maxUnit; i++) {
 				if (no1.GetUnitValue(i) != no2.GetUnitValue(i)) {
 					return false;
