@@ -55,8 +55,9 @@ public class TutorialMainMgr : TutorialMgr
 				TroupeData data = GameData.troupe.GetTroupeData(1);
 				if(GameData.troupe.getNewAnimal && data != null && data.isNew)
 				{
-					SetStep(TutorialStep.TroupeFullGold);
+					// Saved after the line: MainManager.Start reads TroupeStart after Init to open the troupe.
 					StartTalk(new TutorialKey[]{ TutorialKey.Troupe_01_2 }, () => {
+						SetStep(TutorialStep.TroupeFullGold);
 						dimCover.SetActive(false);
 						Say(TutorialKey.Troupe_02, false);
 						PointAtTroupe(1);

@@ -7,7 +7,20 @@ public class UIPanel : UIRect
 {
 	// Centre (x, y) and size (z, w) of the clip region, in this object's space.
 	public Vector4 baseClipRegion;
-	public Vector2 clipOffset;
+	[SerializeField] Vector2 mClipOffset;
+	// Called whenever the clip offset moves (the scroll view redraws its bars and pooled rows).
+	[System.NonSerialized] public System.Action<UIPanel> onClipMove;
+
+	public Vector2 clipOffset
+	{
+		get { return mClipOffset; }
+		set
+		{
+			if (mClipOffset == value) return;
+			mClipOffset = value;
+			if (onClipMove != null) onClipMove(this);
+		}
+	}
 	[SerializeField] float mAlpha = 1f;
 
 	public override float alpha
@@ -33,9 +46,18 @@ public class UIScrollView : MonoBehaviour
 	{
 		get
 		{
-			if (mPanel == null) mPanel = GetComponent<UIPanel>();
+			if (mPanel == null)
+			{
+				mPanel = GetComponent<UIPanel>();
+				mPanel.onClipMove = OnClipMove;
+			}
 			return mPanel;
 		}
+	}
+
+	void OnClipMove(UIPanel movedPanel)
+	{
+		UpdateScrollbars(false);
 	}
 
 	// Mouse wheel: moves the list when it is longer than the view, then keeps it within its ends.
@@ -76,7 +98,6 @@ public class UIScrollView : MonoBehaviour
 	{
 		transform.localPosition += relative;
 		panel.clipOffset = new Vector2(panel.clipOffset.x - relative.x, panel.clipOffset.y - relative.y);
-		UpdateScrollbars(false);
 	}
 
 	float ClipCenterY()
