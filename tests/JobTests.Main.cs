@@ -72,7 +72,6 @@ public class MainJobTests
 		MainManager.status = MainStatus.Main;
 		MainManager.isPopupAD = false;
 		PlayGamesPlatform.Instance.SignOut();
-		GoogleIAB.testPaidAnswer = false;
 		GameData.user.tutorialStep = TutorialStep.Complete;
 		if (setup != null) setup();
 		GameData.SaveAll();

@@ -1,7 +1,7 @@
 // Stand-in for the Google Play billing plug-in: GoogleIAB (calls), GoogleIABManager (the events the
 // store answers with), GooglePurchase and GoogleSkuInfo. It takes no payment: billing is supported,
-// inventories hold no purchases, and every purchase fails as unpaid (only a test can set
-// testPaidAnswer). Answers come from the next frame, as the plug-in's do.
+// inventories hold no purchases, every purchase fails as unpaid and there is nothing to consume.
+// Answers come from the next frame, as the plug-in's do.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -28,15 +28,10 @@ public class GoogleSkuInfo
 
 public class GoogleIAB
 {
-	// For tests only: true makes purchases paid. Nothing else may set it; the game meets unpaid.
-	public static bool testPaidAnswer;
-
 	const string not_set_up = "billing is not set up: init was not called";
 
 	static bool sSetUp;
 	static bool sLogging;
-	static bool sAutoVerify;
-	static readonly List<GooglePurchase> sOwned = new List<GooglePurchase>();
 
 	public static void init(string publicKey)
 	{
@@ -50,14 +45,13 @@ public class GoogleIAB
 		sLogging = shouldEnable;
 	}
 
-	// With auto-verify off the game gets the raw purchase to verify itself, not a success.
+	// Nothing is ever bought here, so there is no signature to verify.
 	public static void setAutoVerifySignatures(bool shouldVerify)
 	{
-		sAutoVerify = shouldVerify;
 		Log("auto verify signatures: " + shouldVerify);
 	}
 
-	// Sku details are made from the ids asked for; owned (unconsumed) purchases come back too.
+	// Sku details are made from the ids asked for; no purchase is ever owned.
 	public static void queryInventory(string[] skus)
 	{
 		Log("queryInventory: " + string.Join(", ", skus));
@@ -69,36 +63,19 @@ public class GoogleIAB
 		List<GoogleSkuInfo> infos = new List<GoogleSkuInfo>();
 		foreach (string sku in skus)
 			infos.Add(new GoogleSkuInfo { productId = sku, title = sku, price = sku + " (not sold here)" });
-		GoogleIABManager.InventorySucceeded(new List<GooglePurchase>(sOwned), infos);
+		GoogleIABManager.InventorySucceeded(new List<GooglePurchase>(), infos);
 	}
 
 	public static void purchaseProduct(string sku)
 	{
 		Log("purchaseProduct: " + sku);
-		if (!sSetUp || !testPaidAnswer)
-		{
-			GoogleIABManager.PurchaseFailed(sSetUp ? "unpaid: the billing stand-in takes no payment" : not_set_up);
-			return;
-		}
-		GooglePurchase purchase = new GooglePurchase { productId = sku, purchaseState = GooglePurchase.GooglePurchaseState.Purchased };
-		sOwned.Add(purchase);
-		if (sAutoVerify)
-			GoogleIABManager.PurchaseSucceeded(purchase);
-		else
-			GoogleIABManager.AwaitingVerification(purchase.ToString(), "");
+		GoogleIABManager.PurchaseFailed(sSetUp ? "unpaid: the billing stand-in takes no payment" : not_set_up);
 	}
 
 	public static void consumeProduct(string sku)
 	{
 		Log("consumeProduct: " + sku);
-		GooglePurchase owned = sOwned.Find(p => p.productId == sku);
-		if (owned == null)
-		{
-			GoogleIABManager.ConsumeFailed("nothing to consume: " + sku + " is not owned");
-			return;
-		}
-		sOwned.Remove(owned);
-		GoogleIABManager.ConsumeSucceeded(owned);
+		GoogleIABManager.ConsumeFailed("nothing to consume: " + sku + " is not owned");
 	}
 
 	static void Log(string message)
@@ -127,10 +104,7 @@ public class GoogleIABManager : MonoBehaviour
 	internal static void BillingSupported() { Post(() => { if (billingSupportedEvent != null) billingSupportedEvent(); }); }
 	internal static void InventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { Post(() => { if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(purchases, skus); }); }
 	internal static void InventoryFailed(string error) { Post(() => { if (queryInventoryFailedEvent != null) queryInventoryFailedEvent(error); }); }
-	internal static void AwaitingVerification(string purchaseData, string signature) { Post(() => { if (purchaseCompleteAwaitingVerificationEvent != null) purchaseCompleteAwaitingVerificationEvent(purchaseData, signature); }); }
-	internal static void PurchaseSucceeded(GooglePurchase purchase) { Post(() => { if (purchaseSucceededEvent != null) purchaseSucceededEvent(purchase); }); }
 	internal static void PurchaseFailed(string error) { Post(() => { if (purchaseFailedEvent != null) purchaseFailedEvent(error); }); }
-	internal static void ConsumeSucceeded(GooglePurchase purchase) { Post(() => { if (consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(purchase); }); }
 	internal static void ConsumeFailed(string error) { Post(() => { if (consumePurchaseFailedEvent != null) consumePurchaseFailedEvent(error); }); }
 
 	static void Post(Action answer)
