@@ -1,7 +1,7 @@
 // Stand-in for the player's screen and touch input: runs typed lines against the running scenes.
 //   tap NAME      touch the first active object whose path is NAME or ends in "/NAME", then run
 //                 one frame so that Start/Update/coroutines see the touch
-//   wait SECONDS  run the frames of that much game time
+//   wait SECONDS  run frames for that many seconds (unscaled: the game's timeScale slows its clock)
 //   key NAME      press a key (a KeyCode name, e.g. Escape) and run one frame
 //   show [NAME]   print the active objects (under NAME) with their texts ("...") and sprites ([...]),
 //                 marked (red), (lifted) above the tutorial's cover or (disabled); last, the music

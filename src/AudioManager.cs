@@ -56,7 +56,6 @@ public class AudioManager : MonoBehaviour
 		
 		isBGMOn = PlayerPrefs.GetInt(BGM_ON_KEY, 1) == 1;
 		isEFXOn = PlayerPrefs.GetInt(EFX_ON_KEY, 1) == 1;
-		efxSource.mute = !isEFXOn;
 	}
 	
 	public static void Load()
@@ -122,6 +121,5 @@ public class AudioManager : MonoBehaviour
 		isEFXOn = isOn;
 		PlayerPrefs.SetInt(EFX_ON_KEY, isOn ? 1 : 0);
 		PlayerPrefs.Save();
-		efxSource.mute = !isOn;
 	}
 }

@@ -16,7 +16,6 @@ public class GameJobTests
 	void StartGame(int stage, TutorialStep step = TutorialStep.Complete, int blockLevel = 1)
 	{
 		TestGame.Fresh();
-		PlayerPrefs.DeleteAll();
 		GameData.user.tutorialStep = step;
 		GameData.user.blockData = GameData.blockInfo.GetBlockData(blockLevel);
 		GameData.user.Save();
