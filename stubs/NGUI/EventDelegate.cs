@@ -133,25 +133,9 @@ public class EventDelegate
 		}
 	}
 
-	public static void Add(List<EventDelegate> list, Callback callback)
-	{
-		Add(list, new EventDelegate(callback));
-	}
-
 	// Adds unless an equal delegate is already there.
 	public static void Add(List<EventDelegate> list, EventDelegate ev)
 	{
 		if (!list.Contains(ev)) list.Add(ev);
-	}
-
-	public static void Set(List<EventDelegate> list, Callback callback)
-	{
-		list.Clear();
-		list.Add(new EventDelegate(callback));
-	}
-
-	public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-	{
-		return list.Remove(ev);
 	}
 }

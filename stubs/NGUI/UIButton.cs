@@ -23,13 +23,11 @@ public class UICamera
 	}
 }
 
-// Tints the target widget by state.
+// Tints the widget on its object by state.
 public class UIButtonColor : MonoBehaviour
 {
-	public enum State { Normal, Hover, Pressed, Disabled }
+	public enum State { Normal, Pressed, Disabled }
 
-	public GameObject tweenTarget;
-	public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
 	public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
 	public Color disabledColor = Color.grey;
 
@@ -41,8 +39,7 @@ public class UIButtonColor : MonoBehaviour
 	protected virtual void OnInit()
 	{
 		mInitDone = true;
-		if (tweenTarget == null) tweenTarget = gameObject;
-		mWidget = tweenTarget.GetComponent<UIWidget>();
+		mWidget = GetComponent<UIWidget>();
 		if (mWidget != null) mDefaultColor = mWidget.color;
 	}
 
@@ -54,7 +51,6 @@ public class UIButtonColor : MonoBehaviour
 		if (mWidget == null) return;
 		switch (state)
 		{
-			case State.Hover: mWidget.color = hover; break;
 			case State.Pressed: mWidget.color = pressed; break;
 			case State.Disabled: mWidget.color = disabledColor; break;
 			default: mWidget.color = mDefaultColor; break;
@@ -98,7 +94,7 @@ public class UIButton : UIButtonColor
 	protected override void OnInit()
 	{
 		base.OnInit();
-		mSprite = tweenTarget.GetComponent<UISprite>();
+		mSprite = GetComponent<UISprite>();
 		if (mSprite != null) mNormalSprite = mSprite.spriteName;
 	}
 
@@ -122,12 +118,11 @@ public class UIButton : UIButtonColor
 public class UIEventTrigger : MonoBehaviour
 {
 	public List<EventDelegate> onPress = new List<EventDelegate>();
-	public List<EventDelegate> onRelease = new List<EventDelegate>();
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
 	void OnPress(bool pressed)
 	{
-		EventDelegate.Execute(pressed ? onPress : onRelease);
+		if (pressed) EventDelegate.Execute(onPress);
 	}
 
 	void OnClick()

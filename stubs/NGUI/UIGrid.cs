@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UIGrid: lays its children out in cells, in hierarchy order, from the top left.
+// Stand-in for NGUI's UIGrid: lays its active children out in one row or column of cells, in
+// hierarchy order, from the top left.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
@@ -6,10 +7,8 @@ public class UIGrid : MonoBehaviour
 	public enum Arrangement { Horizontal, Vertical }
 
 	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool hideInactive = true;
 
 	// Repositions once when enabled (as NGUI does on its next update), then switches itself off.
 	void Update()
@@ -18,21 +17,18 @@ public class UIGrid : MonoBehaviour
 		enabled = false;
 	}
 
+	// One row (Horizontal) or one column (Vertical) of the active children.
 	public void Reposition()
 	{
-		int x = 0, y = 0;
+		int n = 0;
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Transform child = transform.GetChild(i);
-			if (hideInactive && !child.gameObject.activeSelf) continue;
+			if (!child.gameObject.activeSelf) continue;
 			child.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, child.localPosition.z)
-				: new Vector3(cellWidth * y, -cellHeight * x, child.localPosition.z);
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
+				? new Vector3(cellWidth * n, 0f, child.localPosition.z)
+				: new Vector3(0f, -cellHeight * n, child.localPosition.z);
+			n++;
 		}
 	}
 }

@@ -38,7 +38,7 @@ public class UIPanel : UIRect
 [RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
-	public float scrollWheelFactor = 0.25f;
+	const float ScrollWheelFactor = 0.25f;   // of the view's height per wheel step
 	public UIProgressBar verticalScrollBar;
 	UIPanel mPanel;
 
@@ -63,10 +63,10 @@ public class UIScrollView : MonoBehaviour
 	// Mouse wheel: moves the list when it is longer than the view, then keeps it within its ends.
 	public void Scroll(float delta)
 	{
-		if (!enabled || !gameObject.activeInHierarchy || scrollWheelFactor == 0f) return;
+		if (!enabled || !gameObject.activeInHierarchy) return;
 		float top, bottom;
 		if (!GetLimits(out top, out bottom) || top <= bottom) return;
-		MoveRelative(new Vector3(0f, -delta * scrollWheelFactor * panel.GetViewSize().y, 0f));
+		MoveRelative(new Vector3(0f, -delta * ScrollWheelFactor * panel.GetViewSize().y, 0f));
 		float cy = ClipCenterY();
 		float limited = Mathf.Clamp(cy, bottom, top);
 		if (limited != cy) MoveRelative(new Vector3(0f, cy - limited, 0f));
@@ -142,9 +142,4 @@ public class UIScrollView : MonoBehaviour
 public class UIDragScrollView : MonoBehaviour
 {
 	public UIScrollView scrollView;
-
-	void OnEnable()
-	{
-		if (scrollView == null) scrollView = GetComponentInParent<UIScrollView>();
-	}
 }

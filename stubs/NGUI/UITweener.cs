@@ -1,7 +1,7 @@
 // Stand-in for NGUI's tweens: UITweener and TweenAlpha / TweenPosition / TweenScale / TweenColor /
-// TweenRotation. An enabled tween moves its factor each frame by the time passed (unscaled when
-// ignoreTimeScale), applies the value, and a Once tween that runs past its end disables itself
-// and runs onFinished. Loop and PingPong never finish. Linear only.
+// TweenRotation. An enabled tween moves its factor each frame by the unscaled time passed, applies
+// the value, and a Once tween that runs past its end disables itself and runs onFinished. Loop and
+// PingPong never finish. Linear only.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,7 +10,6 @@ public abstract class UITweener : MonoBehaviour
 	public enum Style { Once, Loop, PingPong }
 
 	public Style style = Style.Once;
-	public bool ignoreTimeScale = true;
 	public float delay = 0f;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -34,15 +33,9 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
-
 	protected void Update()
 	{
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+		float delta = Time.unscaledDeltaTime;
 		if (!mStarted)
 		{
 			mStarted = true;
@@ -139,6 +132,14 @@ public abstract class UITweener : MonoBehaviour
 		comp.enabled = true;
 		return comp;
 	}
+
+	// A zero-length tween jumps to its end at once and stops.
+	protected void FinishIfInstant(float duration)
+	{
+		if (duration > 0f) return;
+		Sample(1f, true);
+		enabled = false;
+	}
 }
 
 // Fades the widget (or panel) on its object, else the first one below it.
@@ -177,11 +178,7 @@ public class TweenAlpha : UITweener
 		TweenAlpha comp = Begin<TweenAlpha>(go, duration);
 		comp.from = comp.value;
 		comp.to = alpha;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.FinishIfInstant(duration);
 		return comp;
 	}
 }
@@ -207,11 +204,7 @@ public class TweenPosition : UITweener
 		TweenPosition comp = Begin<TweenPosition>(go, duration);
 		comp.from = comp.value;
 		comp.to = pos;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.FinishIfInstant(duration);
 		return comp;
 	}
 }
@@ -237,11 +230,7 @@ public class TweenScale : UITweener
 		TweenScale comp = Begin<TweenScale>(go, duration);
 		comp.from = comp.value;
 		comp.to = scale;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.FinishIfInstant(duration);
 		return comp;
 	}
 }
@@ -253,36 +242,10 @@ public class TweenColor : UITweener
 	public Color to = Color.white;
 	UIWidget mWidget;
 
-	public Color value
-	{
-		get
-		{
-			if (mWidget == null) mWidget = GetComponent<UIWidget>();
-			return mWidget != null ? mWidget.color : Color.white;
-		}
-		set
-		{
-			if (mWidget == null) mWidget = GetComponent<UIWidget>();
-			if (mWidget != null) mWidget.color = value;
-		}
-	}
-
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
-		value = Color.Lerp(from, to, factor);
-	}
-
-	public static TweenColor Begin(GameObject go, float duration, Color color)
-	{
-		TweenColor comp = Begin<TweenColor>(go, duration);
-		comp.from = comp.value;
-		comp.to = color;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
-		return comp;
+		if (mWidget == null) mWidget = GetComponent<UIWidget>();
+		if (mWidget != null) mWidget.color = Color.Lerp(from, to, factor);
 	}
 }
 
@@ -311,11 +274,7 @@ public class TweenRotation : UITweener
 		TweenRotation comp = Begin<TweenRotation>(go, duration);
 		comp.from = comp.value.eulerAngles;
 		comp.to = rot.eulerAngles;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.FinishIfInstant(duration);
 		return comp;
 	}
 }

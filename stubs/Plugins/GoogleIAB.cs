@@ -19,24 +19,18 @@ public class GooglePurchase
 	}
 }
 
+// One per sku asked for; the game only counts them.
 public class GoogleSkuInfo
 {
-	public string productId;
-	public string title;
-	public string price;
 }
 
 public class GoogleIAB
 {
-	const string not_set_up = "billing is not set up: init was not called";
-
-	static bool sSetUp;
 	static bool sLogging;
 
 	public static void init(string publicKey)
 	{
 		Log("init");
-		sSetUp = true;
 		GoogleIABManager.BillingSupported();
 	}
 
@@ -51,25 +45,20 @@ public class GoogleIAB
 		Log("auto verify signatures: " + shouldVerify);
 	}
 
-	// Sku details are made from the ids asked for; no purchase is ever owned.
+	// One sku info per id asked for; no purchase is ever owned.
 	public static void queryInventory(string[] skus)
 	{
 		Log("queryInventory: " + string.Join(", ", skus));
-		if (!sSetUp)
-		{
-			GoogleIABManager.InventoryFailed(not_set_up);
-			return;
-		}
 		List<GoogleSkuInfo> infos = new List<GoogleSkuInfo>();
 		foreach (string sku in skus)
-			infos.Add(new GoogleSkuInfo { productId = sku, title = sku, price = sku + " (not sold here)" });
+			infos.Add(new GoogleSkuInfo());
 		GoogleIABManager.InventorySucceeded(new List<GooglePurchase>(), infos);
 	}
 
 	public static void purchaseProduct(string sku)
 	{
 		Log("purchaseProduct: " + sku);
-		GoogleIABManager.PurchaseFailed(sSetUp ? "unpaid: the billing stand-in takes no payment" : not_set_up);
+		GoogleIABManager.PurchaseFailed("unpaid: the billing stand-in takes no payment");
 	}
 
 	public static void consumeProduct(string sku)
@@ -103,7 +92,6 @@ public class GoogleIABManager : MonoBehaviour
 
 	internal static void BillingSupported() { Post(() => { if (billingSupportedEvent != null) billingSupportedEvent(); }); }
 	internal static void InventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { Post(() => { if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(purchases, skus); }); }
-	internal static void InventoryFailed(string error) { Post(() => { if (queryInventoryFailedEvent != null) queryInventoryFailedEvent(error); }); }
 	internal static void PurchaseFailed(string error) { Post(() => { if (purchaseFailedEvent != null) purchaseFailedEvent(error); }); }
 	internal static void ConsumeFailed(string error) { Post(() => { if (consumePurchaseFailedEvent != null) consumePurchaseFailedEvent(error); }); }
 

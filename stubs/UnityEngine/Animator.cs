@@ -22,8 +22,6 @@ namespace UnityEngine
 		readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
 		float m_ClipTime;
 
-		public string lastTrigger;
-
 		// trigger null = the clip that plays whenever the object is enabled; else SetTrigger(trigger)'s.
 		public void AddClip(string trigger, float time, Action call)
 		{
@@ -33,13 +31,12 @@ namespace UnityEngine
 		// A trigger without a clip of its own leaves the running clip alone.
 		public void SetTrigger(string name)
 		{
-			lastTrigger = name;
 			if (isActiveAndEnabled && m_Clips.Exists(c => c.trigger == name))
 				PlayClip(name);
 		}
 
+		// Kept as a parameter; no clip here waits on one.
 		public void SetBool(string name, bool value) { m_Bools[name] = value; }
-		public bool GetBool(string name) { bool v; return m_Bools.TryGetValue(name, out v) && v; }
 
 		void PlayClip(string trigger)
 		{

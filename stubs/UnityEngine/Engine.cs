@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal static readonly List<Behaviour> s_Behaviours = new List<Behaviour>();    // attach order
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
 		static readonly List<Invocation> s_Invokes = new List<Invocation>();
-		static readonly List<KeyValuePair<Object, double>> s_DelayedDestroys = new List<KeyValuePair<Object, double>>();
 		static readonly List<Object> s_PendingDestroys = new List<Object>();
 		internal static int s_Suspend;   // > 0 while a scene is built or a copy is made: nothing wakes
 
@@ -81,9 +80,8 @@ namespace UnityEngine
 			}
 			if (addRequired)
 				foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-					foreach (Type t in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-						if (t != null && go.GetComponent(t) == null)
-							AddComponent(go, t, true);
+					if (go.GetComponent(rc.m_Type0) == null)
+						AddComponent(go, rc.m_Type0, true);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_GameObject = go;
 			go.m_Components.Add(c);
@@ -130,14 +128,20 @@ namespace UnityEngine
 				b.EngineEnable();
 				Call(b, "OnEnable", null);
 			}
-			else if (!want && b.m_EnableCalled)
-			{
-				b.m_EnableCalled = false;
-				Call(b, "OnDisable", null);
-				b.EngineDisable();
-			}
+			else if (!want)
+				SendDisable(b);
 			if (!live && b is MonoBehaviour mb)
 				mb.StopAllCoroutines();
+		}
+
+		// OnDisable, once after an OnEnable.
+		static void SendDisable(Behaviour b)
+		{
+			if (!b.m_EnableCalled)
+				return;
+			b.m_EnableCalled = false;
+			Call(b, "OnDisable", null);
+			b.EngineDisable();
 		}
 
 		struct Method
@@ -218,81 +222,43 @@ namespace UnityEngine
 
 		internal static void AddCoroutine(Coroutine c) { s_Coroutines.Add(c); }
 
-		// Runs the routine until it waits on something (or ends).
+		// Runs the routine until it waits on something (or ends). Anything else yielded (null,
+		// WaitForFixedUpdate) waits for the next frame.
 		internal static void Step(Coroutine c)
 		{
-			while (!c.m_Done)
+			bool more;
+			try { more = c.m_Routine.MoveNext(); }
+			catch (Exception ex) { Debug.LogException(ex); more = false; }
+			if (c.m_Done)
+				return;
+			if (!more)
 			{
-				bool more;
-				try { more = c.m_Routine.MoveNext(); }
-				catch (Exception ex) { Debug.LogException(ex); more = false; }
-				if (c.m_Done)
-					return;
-				if (!more)
-				{
-					Finish(c);
-					return;
-				}
-				object y = c.m_Routine.Current;
-				c.m_YieldFrame = Time.frameCount;
-				c.m_ResumeTime = -1;
-				c.m_EndOfFrame = false;
-				c.m_WaitCoroutine = null;
-				c.m_WaitOperation = null;
-				Coroutine inner = y as Coroutine;
-				if (y is IEnumerator e)
-				{
-					inner = c.m_Owner.StartCoroutine(e, null);
-					if (c.m_Done)
-						return;
-				}
-				if (inner != null)
-				{
-					if (inner.m_Done)
-						continue;
-					c.m_WaitCoroutine = inner;
-					inner.m_Waiters.Add(c);
-				}
-				else if (y is WaitForSeconds w)
-					c.m_ResumeTime = Time.s_Time + w.m_Seconds;
-				else if (y is WaitForEndOfFrame)
-					c.m_EndOfFrame = true;
-				else if (y is AsyncOperation op)
-					c.m_WaitOperation = op;
+				Stop(c);
 				return;
 			}
+			object y = c.m_Routine.Current;
+			c.m_YieldFrame = Time.frameCount;
+			c.m_ResumeTime = -1;
+			c.m_EndOfFrame = false;
+			c.m_WaitOperation = null;
+			if (y is WaitForSeconds w)
+				c.m_ResumeTime = Time.s_Time + w.m_Seconds;
+			else if (y is WaitForEndOfFrame)
+				c.m_EndOfFrame = true;
+			else if (y is AsyncOperation op)
+				c.m_WaitOperation = op;
 		}
 
-		static void Finish(Coroutine c)
-		{
-			Remove(c);
-			foreach (Coroutine w in c.m_Waiters.ToArray())
-				if (!w.m_Done && w.m_WaitCoroutine == c)
-				{
-					w.m_WaitCoroutine = null;
-					Step(w);
-				}
-		}
-
-		static void Remove(Coroutine c)
+		internal static void Stop(Coroutine c)
 		{
 			c.m_Done = true;
 			c.m_Owner.m_Coroutines.Remove(c);
 			s_Coroutines.Remove(c);
 		}
 
-		internal static void Stop(Coroutine c)
-		{
-			Remove(c);
-			// a routine waiting on a stopped one goes on next frame
-			foreach (Coroutine w in c.m_Waiters)
-				if (w.m_WaitCoroutine == c)
-					w.m_WaitCoroutine = null;
-		}
-
 		static bool Ready(Coroutine c)
 		{
-			if (c.m_Done || c.m_EndOfFrame || c.m_WaitCoroutine != null || Time.frameCount <= c.m_YieldFrame)
+			if (c.m_Done || c.m_EndOfFrame || Time.frameCount <= c.m_YieldFrame)
 				return false;
 			if (c.m_WaitOperation != null && !c.m_WaitOperation.isDone)
 				return false;
@@ -329,18 +295,12 @@ namespace UnityEngine
 			s_Invokes.Add(new Invocation { owner = owner, method = method, time = Time.s_Time + time, frame = Time.frameCount });
 		}
 
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
+		static void CancelInvokes(MonoBehaviour owner)
 		{
-			s_Invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
+			s_Invokes.RemoveAll(i => i.owner == owner);
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_Invokes.Exists(i => i.owner == owner && (method == null || i.method == method));
-		}
-
-		// Invoke timers, then Destroy(obj, delay) timers.
-		internal static void TickTimers()
+		internal static void TickInvokes()
 		{
 			foreach (Invocation i in s_Invokes.ToArray())
 			{
@@ -350,17 +310,12 @@ namespace UnityEngine
 				if (!i.owner.m_Destroyed)
 					Call(i.owner, i.method, null);
 			}
-			foreach (KeyValuePair<Object, double> d in s_DelayedDestroys.ToArray())
-				if (Time.s_Time + TimeEpsilon >= d.Value)
-				{
-					s_DelayedDestroys.Remove(d);
-					Destroy(d.Key, 0f);
-				}
 		}
 
 		// ---- destruction ----
 
-		internal static void Destroy(Object obj, float t)
+		// Destroyed at the end of the frame.
+		internal static void Destroy(Object obj)
 		{
 			if (!obj)
 				return;
@@ -369,9 +324,7 @@ namespace UnityEngine
 				Debug.LogError("Can't destroy Transform component of '" + obj.name + "'.");
 				return;
 			}
-			if (t > 0f)
-				s_DelayedDestroys.Add(new KeyValuePair<Object, double>(obj, Time.s_Time + t));
-			else if (!s_PendingDestroys.Contains(obj))
+			if (!s_PendingDestroys.Contains(obj))
 				s_PendingDestroys.Add(obj);
 		}
 
@@ -393,8 +346,6 @@ namespace UnityEngine
 				return;
 			if (obj is GameObject go)
 				DestroyGameObject(go);
-			else if (obj is Transform)
-				Debug.LogError("Can't destroy Transform component of '" + obj.name + "'.");
 			else if (obj is Component c)
 				DestroyComponent(c);
 			else
@@ -438,16 +389,11 @@ namespace UnityEngine
 
 		static void Disable(Behaviour b)
 		{
-			if (b.m_EnableCalled)
-			{
-				b.m_EnableCalled = false;
-				Call(b, "OnDisable", null);
-				b.EngineDisable();
-			}
+			SendDisable(b);
 			if (b is MonoBehaviour mb)
 			{
 				mb.StopAllCoroutines();
-				CancelInvoke(mb, null);
+				CancelInvokes(mb);
 			}
 		}
 
@@ -473,7 +419,6 @@ namespace UnityEngine
 				if (g.transform.parent == null)
 					DestroyNow(g);
 			s_PendingDestroys.Clear();
-			s_DelayedDestroys.Clear();
 			s_Invokes.Clear();
 			s_Coroutines.Clear();
 			s_Objects.Clear();
@@ -485,23 +430,12 @@ namespace UnityEngine
 
 		static readonly object Skip = new object();
 
-		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+		// Copies a GameObject and everything under it, as a scene root.
+		internal static GameObject Instantiate(GameObject source, Vector3? position, Quaternion? rotation)
 		{
-			if (!original)
+			if (!source)
 				throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject source = original as GameObject;
-			if (original is Component oc)
-				source = oc.gameObject;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-			if (source == null)
-			{
-				Object asset = (Object)RuntimeHelpers.GetUninitializedObject(original.GetType());
-				for (Type t = original.GetType(); t != null; t = t.BaseType)
-					foreach (FieldInfo f in t.GetFields(AllInstance))
-						f.SetValue(asset, f.GetValue(original));
-				asset.name = original.name + "(Clone)";
-				return asset;
-			}
 			GameObject copy;
 			s_Suspend++;
 			try
@@ -515,8 +449,6 @@ namespace UnityEngine
 					CopyFields(p.Key, p.Value, map, 0);
 				}
 				copy.name = source.name + "(Clone)";
-				if (parent != null)
-					copy.transform.SetParent(parent, false);
 				if (position.HasValue)
 					copy.transform.position = position.Value;
 				if (rotation.HasValue)
@@ -527,15 +459,13 @@ namespace UnityEngine
 				s_Suspend--;
 			}
 			Refresh(copy);
-			return (Object)map[original];
+			return copy;
 		}
 
 		static GameObject CloneTree(GameObject src, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
 		{
 			GameObject g = new GameObject(src.name);
 			g.m_ActiveSelf = src.m_ActiveSelf;
-			g.tag = src.tag;
-			g.layer = src.layer;
 			Transform st = src.transform, gt = g.transform;
 			gt.localPosition = st.localPosition;
 			gt.localRotation = st.localRotation;
@@ -626,59 +556,19 @@ namespace UnityEngine
 		}
 
 		// A delegate set up on the original (e.g. an Animator clip's call) calls the copy's objects:
-		// a target inside the copied hierarchy becomes its copy; a lambda whose captured variables
-		// point into the hierarchy gets its own copy of those variables, pointing at the copies
-		// (its other captured variables are copied by value then).
+		// a target inside the copied hierarchy becomes its copy.
 		static Delegate RemapDelegate(Delegate d, Dictionary<object, object> map)
 		{
 			Delegate result = null;
 			foreach (Delegate one in d.GetInvocationList())
 			{
-				object target = RemapTarget(one.Target, map);
-				Delegate n = ReferenceEquals(target, one.Target) ? one : Delegate.CreateDelegate(one.GetType(), target, one.Method);
-				result = Delegate.Combine(result, n);
+				object target;
+				if (one.Target != null && map.TryGetValue(one.Target, out target))
+					result = Delegate.Combine(result, Delegate.CreateDelegate(one.GetType(), target, one.Method));
+				else
+					result = Delegate.Combine(result, one);
 			}
 			return result;
-		}
-
-		static bool IsClosure(object o) { return o != null && !(o is Object) && o.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false); }
-
-		static bool NeedsRemap(object target, Dictionary<object, object> map, HashSet<object> seen)
-		{
-			if (target == null || !seen.Add(target))
-				return false;
-			if (map.ContainsKey(target))
-				return true;
-			if (target is Delegate d)
-			{
-				foreach (Delegate one in d.GetInvocationList())
-					if (NeedsRemap(one.Target, map, seen))
-						return true;
-				return false;
-			}
-			if (!IsClosure(target))
-				return false;
-			foreach (FieldInfo f in target.GetType().GetFields(AllInstance))
-				if (NeedsRemap(f.GetValue(target), map, seen))
-					return true;
-			return false;
-		}
-
-		static object RemapTarget(object target, Dictionary<object, object> map)
-		{
-			if (target == null)
-				return null;
-			if (map.TryGetValue(target, out object mapped))
-				return mapped;
-			if (!NeedsRemap(target, map, new HashSet<object>(ReferenceEqualityComparer.Instance)))
-				return target;
-			if (target is Delegate d)
-				return RemapDelegate(d, map);
-			object copy = RuntimeHelpers.GetUninitializedObject(target.GetType());
-			map[target] = copy;
-			foreach (FieldInfo f in target.GetType().GetFields(AllInstance))
-				f.SetValue(copy, RemapTarget(f.GetValue(target), map));
-			return copy;
 		}
 	}
 }

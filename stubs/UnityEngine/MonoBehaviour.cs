@@ -36,16 +36,12 @@ namespace UnityEngine
 		internal int m_YieldFrame;
 		internal double m_ResumeTime = -1; // scaled time; -1 = no time wait
 		internal bool m_EndOfFrame;
-		internal Coroutine m_WaitCoroutine;
 		internal AsyncOperation m_WaitOperation;
-		internal readonly List<Coroutine> m_Waiters = new List<Coroutine>();
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
-
-		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
 
@@ -94,19 +90,6 @@ namespace UnityEngine
 					Engine.Stop(c);
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in m_Coroutines.ToArray())
-				if (c.m_Routine == routine)
-					Engine.Stop(c);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null && routine.m_Owner == this)
-				Engine.Stop(routine);
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in m_Coroutines.ToArray())
@@ -114,9 +97,5 @@ namespace UnityEngine
 		}
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 	}
 }

@@ -21,18 +21,8 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build) { s_Scenes[name] = build; }
 
-		public static void RegisterPrefab(string path, Object prefab)
-		{
-			GameObject go = prefab as GameObject;
-			if (prefab is Component c)
-				go = c.gameObject;
-			if (go != null)
-			{
-				go.transform.root.gameObject.m_IsPrefab = true;
-				Engine.Refresh(go.transform.root.gameObject);
-			}
-			s_Prefabs[path] = prefab;
-		}
+		// A prefab made by CreatePrefab, for Resources.Load(path).
+		public static void RegisterPrefab(string path, GameObject prefab) { s_Prefabs[path] = prefab; }
 
 		public static GameObject CreatePrefab(string name)
 		{
@@ -112,7 +102,7 @@ namespace UnityEngine
 				if (b is MonoBehaviour && b.m_Started && b.m_EnableCalled && !b.m_Destroyed)
 					Engine.Call(b, "Update", null);
 			Engine.TickCoroutines();
-			Engine.TickTimers();
+			Engine.TickInvokes();
 			Animator.TickAll();
 			foreach (Behaviour b in Engine.s_Behaviours.ToArray())
 				if (b is MonoBehaviour && b.m_Started && b.m_EnableCalled && !b.m_Destroyed)
@@ -213,9 +203,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; internal set; }
 		public static float time { get { return (float)s_Time; } }
-		public static float unscaledTime { get { return (float)s_UnscaledTime; } }
-		// simulated: the player's clock, not the wall clock
-		public static float realtimeSinceStartup { get { return (float)s_UnscaledTime; } }
 	}
 
 	public enum KeyCode
@@ -229,19 +216,13 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool GetKeyDown(KeyCode key) { return Player.s_FrameKeys.Contains(key); }
-		// a pressed key is held for the one frame it goes down in
-		public static bool GetKey(KeyCode key) { return Player.s_FrameKeys.Contains(key); }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Out.WriteLine("[Log] " + message); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogWarning(object message) { Console.Out.WriteLine("[Warning] " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.Out.WriteLine("[Error] " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Console.Out.WriteLine("[Exception] " + exception); }
 	}
 }

@@ -12,22 +12,20 @@ namespace UnityEngine
 	{
 		readonly byte[] m_Bytes;
 
-		public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text); }
 		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 
 		public string text { get { return Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF'); } }
-		public byte[] bytes { get { return m_Bytes; } }
 		public override string ToString() { return text; }
 	}
 
 	public static class Resources
 	{
 		internal static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
-		static readonly string[] s_Extensions = { ".json", ".txt", ".bytes" };
 
 		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 
-		// A registered prefab, or a file under <program folder>/Resources (loaded once until unloaded).
+		// A registered prefab, or a .json file under <program folder>/Resources (loaded once until
+		// unloaded).
 		public static Object Load(string path)
 		{
 			Object found;
@@ -35,16 +33,13 @@ namespace UnityEngine
 				return found;
 			if (s_Loaded.TryGetValue(path, out found) && found)
 				return found;
-			string basePath = Path.Combine(AppContext.BaseDirectory, "Resources", path);
-			foreach (string ext in s_Extensions)
-				if (File.Exists(basePath + ext))
-				{
-					TextAsset asset = new TextAsset(File.ReadAllBytes(basePath + ext));
-					asset.name = Path.GetFileName(path);
-					s_Loaded[path] = asset;
-					return asset;
-				}
-			return null;
+			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
+			if (!File.Exists(file))
+				return null;
+			TextAsset asset = new TextAsset(File.ReadAllBytes(file));
+			asset.name = Path.GetFileName(path);
+			s_Loaded[path] = asset;
+			return asset;
 		}
 
 		public static void UnloadAsset(Object assetToUnload)
@@ -62,7 +57,6 @@ namespace UnityEngine
 		class Store
 		{
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -104,23 +98,15 @@ namespace UnityEngine
 		static void Remove(string key)
 		{
 			Data.ints.Remove(key);
-			Data.floats.Remove(key);
 			Data.strings.Remove(key);
 		}
 
 		public static void SetInt(string key, int value) { Remove(key); Data.ints[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; Save(); }
 		public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value; Save(); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { float v; return Data.floats.TryGetValue(key, out v) ? v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
-
-		public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
-		public static void DeleteKey(string key) { Remove(key); Save(); }
-		public static void DeleteAll() { s_Store = new Store(); s_Path = Path.GetFullPath(FilePath); Save(); }
 	}
 }
