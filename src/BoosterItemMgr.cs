@@ -72,6 +72,7 @@ public class BoosterItemMgr : MonoBehaviour
 				else
 				{
 					remainGold = remainGold - (LargeInt)items[i].Cost;
+					GameData.inGameData.lastUseItem[i] = true;
 				}
 			}
 		}

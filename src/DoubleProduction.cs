@@ -36,6 +36,7 @@ public class DoubleProduction : Singleton<DoubleProduction>
 		startTime = DateTime.Now;
 		endTime = startTime.Add(duration);
 		
+		GameData.troupe.GetGoldAll(startTime);
 		GameData.troupe.useDoubleProduction = true;
 		GameData.troupe.endTimeDoubleProduction = endTime;
 		GameData.troupe.Save();
@@ -44,7 +45,6 @@ public class DoubleProduction : Singleton<DoubleProduction>
 		
 		this.goldLabel = goldLabel;
 		
-		GameData.troupe.GetGoldAll(startTime);
 		UpdateGoldLabel();
 		StartCoroutine("EarnMoney");
 		

@@ -70,10 +70,14 @@ public static class GameData {
 	}
 
 	/// <summary>
-	/// Starts the player over; the tables stay. Nothing is written until the next save.
+	/// Starts the player over; the tables and the sign-in stay. Nothing is written until the next save.
 	/// </summary>
 	public static void ResetData() {
+		User signedIn = user;
 		user = new User();
+		if (signedIn.IsLogin) {
+			user.LogIn(signedIn.userName, signedIn.userID);
+		}
 		inGameData = new InGameData();
 		troupe = new TroupeInfo();
 	}

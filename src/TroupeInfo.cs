@@ -362,7 +362,7 @@ public class TroupeInfo {
 	}
 
 	/// <summary>
-	/// normalAnimalCnt, starAnimalCnt and getNewAnimal are not copied from the saved data.
+	/// normalAnimalCnt and starAnimalCnt are not copied from the saved data.
 	/// </summary>
 	public void Load() {
 		TroupeInfo info = GameData.Load<TroupeInfo>("TroupeInfo");
@@ -377,6 +377,8 @@ public class TroupeInfo {
 
 		useDoubleCatch = info.useDoubleCatch;
 		endTimeDoubleCatch = info.endTimeDoubleCatch;
+
+		getNewAnimal = info.getNewAnimal;
 	}
 
 	public void Save() {

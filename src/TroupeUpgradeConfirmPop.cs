@@ -79,6 +79,7 @@ public class TroupeUpgradeConfirmPop : Popup {
 		
 		GameData.troupe.Save();
 		GameData.user.Save();
+		MainManager.Instance.goldLabel.Number = GameData.user.gold;
 	
 		resultPop.Pop(beforeOutput, nextMaxOutput);
 		firstPop.UpdateData();

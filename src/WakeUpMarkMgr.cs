@@ -20,7 +20,7 @@ public class WakeUpMarkMgr : MonoBehaviour {
 	readonly Vector3 margin = new Vector3(270f, 54f, 0f);
 
 	public void Init(short objCnt){
-		objectPool = new ObjectPool<GameObject>(objCnt, MakeWakeUpMark, false);
+		objectPool = new ObjectPool<GameObject>(objCnt, MakeWakeUpMark, true);
 	}
 	
 	GameObject MakeWakeUpMark(){

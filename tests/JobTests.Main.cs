@@ -241,6 +241,24 @@ public class MainJobTests
 	}
 
 	[Fact]
+	public void Job03_StageSelect_BoosterKeptAcrossALowStageIsGiven()
+	{
+		FromTitle(() =>
+		{
+			GameData.inGameData.clearStage = 6;
+			GameData.user.gold = 2000;
+		});
+		Do("tap GameStartBtn");
+		Do("tap Stage7");
+		Do("tap PowerUpItem");
+		Do("tap Stage3");
+		Do("tap Stage7");
+		Do("tap StartBtn");
+		Assert.True(Shown("Game"));
+		Assert.True(GameData.inGameData.lastUseItem[(int)PuzzleItem.PowerUp]);
+	}
+
+	[Fact]
 	public void Job07_Troupe_HarvestWakeUpgradeAndMarks()
 	{
 		FromTitle(() =>
@@ -281,8 +299,24 @@ public class MainJobTests
 		Assert.Equal(before - cost, GameData.user.gold);
 
 		Do("tap UpgradeResultPop/OkBtn");
+		Do("wait 1.1");
+		Assert.Equal((before - cost).ToSympleString().Trim(), Text("GoldLabel"));
 		Do("tap TroupePop/CloseBtn");
 		Assert.Equal("BGM_MAIN", Music());
+	}
+
+	[Fact]
+	public void Job07_Troupe_SevenFullRowsEachGetAWakeUpMark()
+	{
+		FromTitle(() =>
+		{
+			foreach (int id in new[] { 1, 2, 3, 4, 5, 6, 41 })
+				AddAnimal(id, 1, 1000);
+		});
+		Do("tap TroupeBtn");
+		Do("wait 1");
+		Assert.True(Shown("Troupe41/SleepMark"));
+		Assert.Equal(7, Do("show WakeUpMarks").Split("WakeUpMark(").Length - 1);
 	}
 
 	[Fact]
@@ -329,7 +363,7 @@ public class MainJobTests
 		FromTitle(() =>
 		{
 			GameData.user.dia = 100;
-			AddAnimal(1, 2, 0);
+			AddAnimal(1, 2, 10);
 		});
 		Do("tap GoldPlusBtn");
 		Do("tap DoubleGold");
@@ -337,8 +371,10 @@ public class MainJobTests
 		Assert.Equal("2.000 K", Text("GoldLabel"));
 		Assert.Equal(90, GameData.user.dia);
 
+		// The 1000 earned before is banked once at the single rate, then doubling starts.
 		Do("tap DoubleProduction");
 		Do("wait 1.1");
+		Assert.Equal((LargeInt)3000, GameData.user.gold);
 		Assert.Equal(70, GameData.user.dia);
 		Assert.Contains("DoubleProduction [shop_item_bg] (disabled)", Do("show GoldShop"));
 		Assert.Matches("^(10:00|09:[0-5][0-9])$", Text("DoubleProduction/Remain"));
@@ -541,6 +577,7 @@ public class MainJobTests
 
 		Restart();
 		Assert.Equal(new LargeInt(5000 - cost).ToSympleString().Trim(), Text("GoldLabel"));
+		Assert.True(Shown("TroupeBtn/NewMark"));
 		Assert.Equal("12", Text("DiaLabel"));
 		Assert.Equal("none", Music());
 		Assert.False(Shown("Tutorial/Bubble"));
@@ -570,6 +607,13 @@ public class MainJobTests
 		Do("tap BlockUpBtn");
 		Do("tap ShopPop/CloseBtn");
 		Assert.Contains("achievement achieve_block_upgrade_10: 10%", Output(() => Do("tap AchievementBtn")));
+
+		// Reset data keeps the sign-in: a star animal caught afterwards is still reported.
+		Do("tap OptionBtn");
+		Do("tap ResetBtn");
+		Do("wait 1.2");
+		GameData.troupe.AddAnimal(41, 1);
+		Assert.Contains("achievement achieve_star_animal_50: 2%", Output(() => Do("tap AchievementBtn")));
 
 		Do("tap OptionBtn");
 		Do("tap SignOutBtn");
