@@ -174,7 +174,9 @@ namespace Host
 			UIButton start = Host.Build.Button("StartBtn", pop, stage, "OnClickGameStart");
 			start.gameObject.AddComponent<LocalBtn>().spriteName = "ready_start_btn";
 			stage.startBtn = start;
-			stage.tutorialBlank = Host.Build.Hidden(Host.Build.Sprite("TutorialBlank", pop, "tutorial_blank").gameObject);
+			UISprite blank = Host.Build.Sprite("TutorialBlank", pop, "tutorial_blank");
+			blank.depth = 40;   // over the stage rows
+			stage.tutorialBlank = Host.Build.Hidden(blank.gameObject);
 			return pop;
 		}
 

@@ -1,10 +1,13 @@
 // Stand-in for the player's screen and touch input: runs typed lines against the running scenes.
-//   tap NAME      touch the first active object whose path is NAME or ends in "/NAME", then run
-//                 one frame so that Start/Update/coroutines see the touch
+//   tap NAME      touch the first active object whose path is NAME or ends in "/NAME" (or the
+//                 tutorial's cover over it), then run one frame so that Start/Update/coroutines
+//                 see the touch
 //   wait SECONDS  run frames for that many seconds (unscaled: the game's timeScale slows its clock)
 //   key NAME      press a key (a KeyCode name, e.g. Escape) and run one frame
 //   show [NAME]   print the active objects (under NAME) with their texts ("...") and sprites ([...]),
-//                 marked (red), (lifted) above the tutorial's cover or (disabled); last, the music
+//                 marked (red), (lifted) above the tutorial's cover, (flashing) (a playing
+//                 TweenColor: the hint) or (disabled); last, the music and the effects played
+//                 since the last show
 //   quit          end the session
 // List items are shown and tapped by what they hold: Stage1 (a stage row), Troupe1 (the troupe
 // row of animal 1), DiaItem0 (the first diamond pack), DoubleGold (a gold shop row), Block_3_4
@@ -60,6 +63,7 @@ namespace Host
 			GameObject go = Find(name);
 			if (go == null)
 				return "no active object '" + name + "'";
+			go = CoverOver(go) ?? go;
 			UIButton button = go.GetComponent<UIButton>();
 			string answer = "tapped " + PathOf(go);
 			if (button != null && !button.isEnabled)
@@ -85,8 +89,43 @@ namespace Host
 					if (root.activeSelf)
 						Print(sb, root.transform, 0, NameOf(root));
 			}
-			sb.Append("music: ").Append(Music());
+			sb.Append("music: ").Append(Music()).Append('\n');
+			List<string> effects = AudioSource.OneShotsPlayed;
+			sb.Append("effects: ").Append(effects.Count > 0 ? string.Join(", ", effects) : "none");
+			effects.Clear();
 			return sb.ToString();
+		}
+
+		// NGUI gives a touch to the topmost collider under it: while a tutorial cover is up, what lies
+		// below it gets nothing and the cover takes the touch. The dimming covers (depth 100) lie over
+		// the whole screen, the stage select's blank over the stage list, where StageSelectMgr puts it.
+		static readonly string[][] Covers =
+		{
+			new[] { "DimCover", "" }, new[] { "TutorialCover", "" }, new[] { "TutorialBlank", "StageList" },
+		};
+
+		static GameObject CoverOver(GameObject go)
+		{
+			foreach (string[] cover in Covers)
+			{
+				GameObject coverObj = Find(cover[0]);
+				GameObject area = Find(cover[1]);
+				if (coverObj != null && Depth(go) < Depth(coverObj) && (cover[1].Length == 0 || (area != null && PathOf(go).StartsWith(PathOf(area) + "/"))))
+					return coverObj;
+			}
+			return null;
+		}
+
+		// A touch target's depth: its own widget's, else the highest of the widgets it holds.
+		static int Depth(GameObject go)
+		{
+			UIWidget widget = go.GetComponent<UIWidget>();
+			if (widget != null)
+				return widget.depth;
+			int depth = int.MinValue;
+			foreach (UIWidget child in go.GetComponentsInChildren<UIWidget>())
+				depth = Math.Max(depth, child.depth);
+			return depth;
 		}
 
 		// The first active object in RootObjects order, depth first, whose path is name or ends in it.
@@ -155,6 +194,9 @@ namespace Host
 			UIWidget widget = go.GetComponent<UIWidget>();
 			if (widget != null && widget.enabled && (widget.depth == 101 || widget.depth == 102))
 				details += " (lifted)";
+			TweenColor flash = go.GetComponent<TweenColor>();
+			if (flash != null && flash.enabled)
+				details += " (flashing)";
 			UIButton button = go.GetComponent<UIButton>();
 			if (button != null && !button.isEnabled)
 				details += " (disabled)";

@@ -1,8 +1,7 @@
 /*
  * Plays the music and the effects through two AudioSources on one object that survives scene
  * loads. Instance makes that object on first use when no scene holds one. The music and effect
- * switches are kept in PlayerPrefs; switching the music off stops it, switching it on resumes the
- * last track asked for. Null clips are skipped.
+ * switches are kept in PlayerPrefs; switching the music off stops it. Null clips are skipped.
  */
 using UnityEngine;
 
@@ -109,10 +108,6 @@ public class AudioManager : MonoBehaviour
 		if(!isOn)
 		{
 			bgmSource.Stop();
-		}
-		else if(bgmSource.clip != null && !bgmSource.isPlaying)
-		{
-			bgmSource.Play();
 		}
 	}
 	

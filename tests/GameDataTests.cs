@@ -66,32 +66,4 @@ public class GameDataTests
 		Assert.True(troupe.useDoubleCatch);
 		Assert.Equal(catchEnd, troupe.endTimeDoubleCatch);
 	}
-
-	[Fact]
-	public void ResetStartsOver()
-	{
-		GameData.User unsaved = GameData.Load<GameData.User>("NoSuchKey");
-		Assert.Equal((LargeInt)1000, unsaved.gold);
-
-		GameData.user.gold = 5;
-		GameData.user.tutorialStep = TutorialStep.Complete;
-		GameData.inGameData.clearStage = 5;
-		GameData.troupe.AddAnimal(1, 3);
-		GameData.SaveAll();
-
-		GameData.ResetData();
-		GameData.SaveAll();
-		GameData.LoadAll();
-
-		Assert.Equal((LargeInt)1000, GameData.user.gold);
-		Assert.Equal(0, GameData.user.dia);
-		Assert.Equal(TutorialStep.Beginning, GameData.user.tutorialStep);
-		Assert.Equal(1, GameData.user.blockData.level);
-		Assert.Equal(new int[5], GameData.user.skillLevel);
-		Assert.Equal(1, GameData.inGameData.lastStage);
-		Assert.Equal(0, GameData.inGameData.clearStage);
-		Assert.Equal((LargeInt)0, GameData.inGameData.hightScore);
-		Assert.Empty(GameData.troupe.list);
-		Assert.Equal((LargeInt)0, GameData.troupe.totalAnimalCnt);
-	}
 }

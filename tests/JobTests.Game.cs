@@ -210,10 +210,16 @@ public class GameJobTests
 		Assert.Contains("TouchMark", Show("TutorialInGame"));
 		string clock = Show("Timer/Seconds");
 
-		List<Block> shown = new List<Block>();
+		List<Block> shown = new List<Block>(), other = new List<Block>();
 		foreach (Block block in game.blockMgr.GetBlocks())
-			if (block.sprite.depth == 101) shown.Add(block);
+			(block.sprite.depth == 101 ? shown : other).Add(block);
 		Assert.True(shown.Count >= 3);
+
+		// A block the lesson doesn't lift lies under the cover: the lesson still waits.
+		Assert.StartsWith("tapped Game/TutorialInGame/TutorialCover", Tap(other[0].gameObject));
+		Wait(1f);
+		Assert.Equal(TutorialStep.NotStart, GameData.user.tutorialStep);
+		Assert.Contains(StrMgr.GetTutorialStr(StrMgr.TutorialKey.InGame_03), Show("TutorialBubble"));
 		Tap(shown[0].gameObject);
 		Wait(1f);
 		Assert.Equal(TutorialStep.TroupeStart, GameData.user.tutorialStep);

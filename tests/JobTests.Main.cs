@@ -39,7 +39,8 @@ public class MainJobTests
 	string Music()
 	{
 		string shown = Do("show");
-		return shown.Substring(shown.LastIndexOf("music: ") + 7);
+		int start = shown.LastIndexOf("music: ") + 7;
+		return shown.Substring(start, shown.IndexOf('\n', start) - start);
 	}
 
 	string Speech()
@@ -543,18 +544,18 @@ public class MainJobTests
 		string dir = Path.Combine(AppContext.BaseDirectory, "Resources", "Text");
 		string[] spanish = JsonMapper.ToObject<string[]>(File.ReadAllText(Path.Combine(dir, "Spanish.json")));
 		string[] english = JsonMapper.ToObject<string[]>(File.ReadAllText(Path.Combine(dir, "English.json")));
-		const string input = "wait 1.2\nshow Title\ntap TouchArea\nwait 1.2\nshow Tutorial\ntap OptionBtn\nshow OptionPop\nquit\n";
+		const string input = "wait 1.2\nshow Title\ntap TouchArea\nwait 1.2\nshow Tutorial\ntap Bubble\nwait 0.5\ntap Bubble\nwait 0.5\ntap GameStartBtn\nshow ReadyPop\nquit\n";
 
 		string es = RunHost("es_ES.UTF-8", input);
 		Assert.Contains("TouchScreen \"Toca la pantalla\"", es);
 		Assert.Contains("[title_Spanish]", es);
 		Assert.Contains("Speech \"" + spanish[0] + "\"", es);
-		Assert.Contains("Label \"Música\"", es);
+		Assert.Contains("CostTitle \"Coste\"", es);
 
 		string en = RunHost("en_US.UTF-8", input);
 		Assert.Contains("TouchScreen \"Touch the screen\"", en);
 		Assert.Contains("Speech \"" + english[0] + "\"", en);
-		Assert.Contains("[option_exit_btn_English]", en);
+		Assert.Contains("[ready_start_btn_English]", en);
 	}
 
 	[Fact]
@@ -608,18 +609,23 @@ public class MainJobTests
 		Do("tap ShopPop/CloseBtn");
 		Assert.Contains("achievement achieve_block_upgrade_10: 10%", Output(() => Do("tap AchievementBtn")));
 
-		// Reset data keeps the sign-in: a star animal caught afterwards is still reported.
-		Do("tap OptionBtn");
-		Do("tap ResetBtn");
-		Do("wait 1.2");
-		GameData.troupe.AddAnimal(41, 1);
-		Assert.Contains("achievement achieve_star_animal_50: 2%", Output(() => Do("tap AchievementBtn")));
-
 		Do("tap OptionBtn");
 		Do("tap SignOutBtn");
 		Do("tap OptionPop/CloseBtn");
 		Assert.False(PlayGamesPlatform.Instance.localUser.authenticated);
 		Assert.Contains("not signed in", Output(() => Do("tap AchievementBtn")));
+	}
+
+	// Reset data keeps the sign-in: a star animal caught afterwards is still reported.
+	[Fact]
+	public void Job15_Achievements_StillReportedAfterReset()
+	{
+		FromTitle();
+		Do("tap OptionBtn");
+		Do("tap ResetBtn");
+		Do("wait 1.2");
+		GameData.troupe.AddAnimal(41, 1);
+		Assert.Contains("achievement achieve_star_animal_50: 2%", Output(PlayGamesPlatform.Instance.ShowAchievementsUI));
 	}
 
 	[Fact]

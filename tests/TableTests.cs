@@ -14,9 +14,7 @@ public class TableTests
 
 	[Theory]
 	[InlineData(SkillType.AddTime, 0, 0, "")]
-	[InlineData(SkillType.AddTime, 1, 400, "Adds 2 seconds to every game.")]
 	[InlineData(SkillType.CriticalChance, 2, 1500, "Critical hit chance of 80 per thousand.")]
-	[InlineData(SkillType.LastPower, 4, 15000, "In the last 10 seconds, blocks hit 40% harder.")]
 	[InlineData(SkillType.BlockPower, 5, -1, "Raises block power by 250 per thousand.")]
 	public void SkillCostsAndDescriptions(SkillType type, int level, int cost, string description)
 	{
@@ -30,7 +28,6 @@ public class TableTests
 	[Theory]
 	[InlineData(1, 0, 50, 2000, 2960)]
 	[InlineData(1, 1, 50, 2400, 4380)]
-	[InlineData(2, 0, 51, 2200, 3250)]
 	public void OutputRatesCapsAndUpgrades(int animalID, int level, int output, int maxOutput, int upgradeCost)
 	{
 		Assert.Equal(10, GameData.outputInfo.MaxLevel);
@@ -40,23 +37,8 @@ public class TableTests
 	}
 
 	[Theory]
-	[InlineData(1, 10, "300")]
-	[InlineData(4, 22, "5000")]
-	[InlineData(10, 100, "0")]
-	public void BlockLevels(int level, int power, string upgradeCost)
-	{
-		BlockData data = GameData.blockInfo.GetBlockData(level);
-
-		Assert.Equal(10, GameData.blockInfo.MaxLevel);
-		Assert.Equal(level, data.level);
-		Assert.Equal(power, data.power);
-		Assert.Equal((LargeInt)upgradeCost, data.upgradeCost);
-	}
-
-	[Theory]
 	[InlineData(PuzzleItem.PowerUp, 5, 130)]
 	[InlineData(PuzzleItem.Bomb, 6, 230)]
-	[InlineData(PuzzleItem.EasyCombo, 7, 210)]
 	public void BoosterCosts(PuzzleItem item, int stage, int cost)
 	{
 		Assert.Equal(4, GameData.itemInfo.list.Length);

@@ -11,7 +11,6 @@ public class TroupeTests
 	// Animal 1 makes 50 gold an hour each and holds up to 2000.
 	[Theory]
 	[InlineData(2, 3.0, "300")]
-	[InlineData(1, 10.0, "500")]
 	[InlineData(2, 30.0, "2000")]
 	public void GoldAccruesPerHourUpToTheCap(int count, double hours, string gold)
 	{

@@ -8,15 +8,10 @@ using UnityEngine;
 
 public class GooglePurchase
 {
-	public enum GooglePurchaseState { Purchased, Canceled, Refunded }
+	public enum GooglePurchaseState { Purchased }
 
 	public string productId;
 	public GooglePurchaseState purchaseState;
-
-	public override string ToString()
-	{
-		return string.Format("<GooglePurchase> productId: {0}, purchaseState: {1}", productId, purchaseState);
-	}
 }
 
 // One per sku asked for; the game only counts them.

@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		[SerializeField] List<ClipCall> m_Clips = new List<ClipCall>();
 		readonly List<ClipCall> m_Pending = new List<ClipCall>();
-		readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
 		float m_ClipTime;
 
 		// trigger null = the clip that plays whenever the object is enabled; else SetTrigger(trigger)'s.
@@ -35,8 +34,8 @@ namespace UnityEngine
 				PlayClip(name);
 		}
 
-		// Kept as a parameter; no clip here waits on one.
-		public void SetBool(string name, bool value) { m_Bools[name] = value; }
+		// No clip here waits on a parameter.
+		public void SetBool(string name, bool value) { }
 
 		void PlayClip(string trigger)
 		{

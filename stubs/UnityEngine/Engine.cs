@@ -222,8 +222,8 @@ namespace UnityEngine
 
 		internal static void AddCoroutine(Coroutine c) { s_Coroutines.Add(c); }
 
-		// Runs the routine until it waits on something (or ends). Anything else yielded (null,
-		// WaitForFixedUpdate) waits for the next frame.
+		// Runs the routine until it waits on something (or ends). Anything else yielded (null) waits
+		// for the next frame.
 		internal static void Step(Coroutine c)
 		{
 			bool more;
@@ -240,11 +240,14 @@ namespace UnityEngine
 			c.m_YieldFrame = Time.frameCount;
 			c.m_ResumeTime = -1;
 			c.m_EndOfFrame = false;
+			c.m_FixedUpdate = false;
 			c.m_WaitOperation = null;
 			if (y is WaitForSeconds w)
 				c.m_ResumeTime = Time.s_Time + w.m_Seconds;
 			else if (y is WaitForEndOfFrame)
 				c.m_EndOfFrame = true;
+			else if (y is WaitForFixedUpdate)
+				c.m_FixedUpdate = true;
 			else if (y is AsyncOperation op)
 				c.m_WaitOperation = op;
 		}
@@ -258,7 +261,7 @@ namespace UnityEngine
 
 		static bool Ready(Coroutine c)
 		{
-			if (c.m_Done || c.m_EndOfFrame || Time.frameCount <= c.m_YieldFrame)
+			if (c.m_Done || c.m_EndOfFrame || c.m_FixedUpdate || Time.frameCount <= c.m_YieldFrame)
 				return false;
 			if (c.m_WaitOperation != null && !c.m_WaitOperation.isDone)
 				return false;
@@ -281,6 +284,22 @@ namespace UnityEngine
 					c.m_EndOfFrame = false;
 					Step(c);
 				}
+		}
+
+		// Fixed steps of Time.fixedDeltaTime each, as many as the game time passed this frame holds;
+		// each resumes the routines waiting on WaitForFixedUpdate.
+		internal static void FixedSteps()
+		{
+			while (Time.s_FixedTime + Time.fixedDeltaTime <= Time.s_Time + TimeEpsilon)
+			{
+				Time.s_FixedTime += Time.fixedDeltaTime;
+				foreach (Coroutine c in s_Coroutines.FindAll(c => c.m_FixedUpdate))
+					if (!c.m_Done && c.m_FixedUpdate)
+					{
+						c.m_FixedUpdate = false;
+						Step(c);
+					}
+			}
 		}
 
 		// ---- Invoke ----
@@ -362,10 +381,6 @@ namespace UnityEngine
 					if (c is Behaviour b)
 						Disable(b);
 			foreach (Transform t in all)
-				foreach (Component c in t.m_GameObject.m_Components.ToArray())
-					if (c is Behaviour b && b.m_Awoken)
-						Call(b, "OnDestroy", null);
-			foreach (Transform t in all)
 			{
 				t.m_GameObject.m_Destroyed = true;
 				foreach (Component c in t.m_GameObject.m_Components)
@@ -378,11 +393,7 @@ namespace UnityEngine
 		static void DestroyComponent(Component c)
 		{
 			if (c is Behaviour b)
-			{
 				Disable(b);
-				if (b.m_Awoken)
-					Call(b, "OnDestroy", null);
-			}
 			c.m_GameObject.m_Components.Remove(c);
 			c.m_Destroyed = true;
 		}

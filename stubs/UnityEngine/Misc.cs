@@ -1,6 +1,7 @@
 // Stand-in for Unity's engine: audio (AudioClip, AudioSource), Camera, Social (the sign-in
 // platform's front: Play Games, activated or not), and the Android Java bridge (never reached off
 // Android).
+using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
@@ -11,9 +12,12 @@ namespace UnityEngine
 	}
 
 	// Plays nothing audible: keeps what would be playing. A clip has no length here, so only a
-	// looping clip goes on playing (until Stop or the source is disabled); a one-shot ends at once.
+	// looping clip goes on playing (until Stop or the source is disabled); a one-shot ends at once
+	// and its clip's name is kept in OneShotsPlayed, for the start program to show.
 	public class AudioSource : Behaviour
 	{
+		public static readonly List<string> OneShotsPlayed = new List<string>();
+
 		public AudioClip clip;
 		public bool loop;
 
@@ -29,7 +33,11 @@ namespace UnityEngine
 
 		public void Stop() { m_Playing = false; }
 
-		public void PlayOneShot(AudioClip clip) { CanPlay(); }
+		public void PlayOneShot(AudioClip clip)
+		{
+			if (CanPlay() && clip != null)
+				OneShotsPlayed.Add(clip.name);
+		}
 
 		bool CanPlay()
 		{

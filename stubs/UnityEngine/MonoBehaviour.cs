@@ -36,6 +36,7 @@ namespace UnityEngine
 		internal int m_YieldFrame;
 		internal double m_ResumeTime = -1; // scaled time; -1 = no time wait
 		internal bool m_EndOfFrame;
+		internal bool m_FixedUpdate;
 		internal AsyncOperation m_WaitOperation;
 	}
 

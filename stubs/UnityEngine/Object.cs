@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine: Object, GameObject, Component, Behaviour and the attributes scripts
-// put on them. Lifecycle calls (Awake/OnEnable/OnDisable/OnDestroy) are driven from Engine.cs.
+// put on them. Lifecycle calls (Awake/OnEnable/OnDisable) are driven from Engine.cs.
 using System;
 using System.Collections.Generic;
 

@@ -84,6 +84,8 @@ namespace UnityEngine
 			s_FrameKeys = new HashSet<KeyCode>(s_PressedKeys);
 			s_PressedKeys.Clear();
 
+			Engine.FixedSteps();
+
 			Behaviour[] behaviours = Engine.s_Behaviours.ToArray();
 			foreach (Behaviour b in behaviours)
 				if (b is MonoBehaviour && b.m_EnableCalled && !b.m_Started && !b.m_Destroyed)
@@ -104,9 +106,6 @@ namespace UnityEngine
 			Engine.TickCoroutines();
 			Engine.TickInvokes();
 			Animator.TickAll();
-			foreach (Behaviour b in Engine.s_Behaviours.ToArray())
-				if (b is MonoBehaviour && b.m_Started && b.m_EnableCalled && !b.m_Destroyed)
-					Engine.Call(b, "LateUpdate", null);
 			Engine.EndOfFrame();
 			Engine.DestroyPending();
 		}
@@ -150,15 +149,13 @@ namespace UnityEngine
 			Time.unscaledDeltaTime = 0f;
 			Time.timeScale = 1f;
 			Time.s_Time = 0;
+			Time.s_FixedTime = 0;
 			Time.s_UnscaledTime = 0;
+			AudioSource.OneShotsPlayed.Clear();
 		}
 	}
 
-	public enum RuntimePlatform
-	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
-		Android = 11, LinuxPlayer = 13, LinuxEditor = 16
-	}
+	public enum RuntimePlatform { Android = 11, LinuxPlayer = 13 }
 
 	public enum SystemLanguage { English = 10, Korean = 23, Spanish = 34, Unknown = 42 }
 
@@ -170,7 +167,8 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static string loadedLevelName { get { return s_LoadedLevelName; } }
 
-		// From the locale settings, in the order the C library reads them.
+		// From the first locale setting of LANGUAGE, LC_ALL and LANG that is set (the order the C
+		// library reads them); a language with no value here, or none set, is Unknown.
 		public static SystemLanguage systemLanguage
 		{
 			get
@@ -178,10 +176,14 @@ namespace UnityEngine
 				foreach (string v in new string[] { "LANGUAGE", "LC_ALL", "LANG" })
 				{
 					string value = Environment.GetEnvironmentVariable(v);
-					if (!string.IsNullOrEmpty(value))
-						return value.StartsWith("es", StringComparison.OrdinalIgnoreCase) ? SystemLanguage.Spanish : SystemLanguage.English;
+					if (string.IsNullOrEmpty(value))
+						continue;
+					foreach (var (code, language) in new[] { ("en", SystemLanguage.English), ("es", SystemLanguage.Spanish), ("ko", SystemLanguage.Korean) })
+						if (value.StartsWith(code, StringComparison.OrdinalIgnoreCase))
+							return language;
+					return SystemLanguage.Unknown;
 				}
-				return SystemLanguage.English;
+				return SystemLanguage.Unknown;
 			}
 		}
 
@@ -195,6 +197,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal static double s_Time;
+		internal static double s_FixedTime;
 		internal static double s_UnscaledTime;
 
 		public static float deltaTime { get; internal set; }
@@ -205,13 +208,7 @@ namespace UnityEngine
 		public static float time { get { return (float)s_Time; } }
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
-	}
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input
 	{
