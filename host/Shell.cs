@@ -99,18 +99,21 @@ namespace Host
 		// NGUI gives a touch to the topmost collider under it: while a tutorial cover is up, what lies
 		// below it gets nothing and the cover takes the touch. The dimming covers (depth 100) lie over
 		// the whole screen, the stage select's blank over the stage list, where StageSelectMgr puts it.
-		static readonly string[][] Covers =
+		static readonly (string cover, string area)[] Covers =
 		{
-			new[] { "DimCover", "" }, new[] { "TutorialCover", "" }, new[] { "TutorialBlank", "StageList" },
+			("DimCover", null), ("TutorialCover", null), ("TutorialBlank", "StageList"),
 		};
 
 		static GameObject CoverOver(GameObject go)
 		{
-			foreach (string[] cover in Covers)
+			int depth = Depth(go);
+			foreach (var (cover, area) in Covers)
 			{
-				GameObject coverObj = Find(cover[0]);
-				GameObject area = Find(cover[1]);
-				if (coverObj != null && Depth(go) < Depth(coverObj) && (cover[1].Length == 0 || (area != null && PathOf(go).StartsWith(PathOf(area) + "/"))))
+				GameObject coverObj = Find(cover);
+				if (coverObj == null || depth >= Depth(coverObj))
+					continue;
+				GameObject areaObj = area == null ? null : Find(area);
+				if (area == null || (areaObj != null && PathOf(go).StartsWith(PathOf(areaObj) + "/")))
 					return coverObj;
 			}
 			return null;

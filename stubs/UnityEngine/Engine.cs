@@ -275,16 +275,7 @@ namespace UnityEngine
 					Step(c);
 		}
 
-		internal static void EndOfFrame()
-		{
-			List<Coroutine> waiting = s_Coroutines.FindAll(c => c.m_EndOfFrame);
-			foreach (Coroutine c in waiting)
-				if (!c.m_Done && c.m_EndOfFrame)
-				{
-					c.m_EndOfFrame = false;
-					Step(c);
-				}
-		}
+		internal static void EndOfFrame() { Resume(c => c.m_EndOfFrame); }
 
 		// Fixed steps of Time.fixedDeltaTime each, as many as the game time passed this frame holds;
 		// each resumes the routines waiting on WaitForFixedUpdate.
@@ -293,13 +284,17 @@ namespace UnityEngine
 			while (Time.s_FixedTime + Time.fixedDeltaTime <= Time.s_Time + TimeEpsilon)
 			{
 				Time.s_FixedTime += Time.fixedDeltaTime;
-				foreach (Coroutine c in s_Coroutines.FindAll(c => c.m_FixedUpdate))
-					if (!c.m_Done && c.m_FixedUpdate)
-					{
-						c.m_FixedUpdate = false;
-						Step(c);
-					}
+				Resume(c => c.m_FixedUpdate);
 			}
+		}
+
+		// Steps the routines waiting on that point once each (Step clears what they waited on);
+		// one that starts waiting on it again meanwhile waits for the next time.
+		static void Resume(Predicate<Coroutine> waiting)
+		{
+			foreach (Coroutine c in s_Coroutines.FindAll(waiting))
+				if (!c.m_Done && waiting(c))
+					Step(c);
 		}
 
 		// ---- Invoke ----
