@@ -18,6 +18,7 @@ public class AnimalSelectPop : Popup
 			listItem[i] = items.GetChild(i).GetComponent<SkillListItem>();
 			if(skillLevels[i] > 0)
 			{
+				listItem[i].gameObject.SetActive(true);
 				listItem[i].AnimalID = GameData.skillInfo.AnimalIDs[i];
 				listItem[i].Level = skillLevels[i];
 				listItem[i].Description = GameData.skillInfo.GetDescription(listItem[i].SkillType, skillLevels[i]);

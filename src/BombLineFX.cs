@@ -60,6 +60,11 @@ public class BombLineFX : MonoBehaviour
 
     }
 
+    void OnDisable()
+    {
+        Time.timeScale = 1f;
+    }
+
     public static void SetOnLifeEndFunc(ObjectPool<BombLineFX>.LifeEndFunc lifeEndFunc)
     {
         BombLineFX.lifeEndFunc = lifeEndFunc;

@@ -30,6 +30,7 @@ public class ComboCount : MonoBehaviour {
         label.color = startColor;
         transform.localPosition = startPosition;
         tweenPosition.ResetToBeginning();
+        tweenAlpha.ResetToBeginning();
         gameObject.SetActive(true);
         tweenAlpha.enabled = true;
         tweenPosition.enabled = true;

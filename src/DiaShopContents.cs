@@ -37,7 +37,7 @@ public class DiaShopContents : TabContents
 			//onclick eventset
 			EventDelegate ed = new EventDelegate(this,"OnClickItem");
 			EventDelegate.Parameter param = new EventDelegate.Parameter(itemList[i]);
-			param.expectedType = typeof(GoldItem);
+			param.expectedType = typeof(DiaShopItem);
 			ed.parameters[0] = param;
 			itemList[i].btn.onClick.Add(ed);
 		}

@@ -1,6 +1,6 @@
 /*
- * Parses a bundled Resources text asset into T with LitJson; if the asset is missing, it logs an
- * error, hands back a new default T and returns false.
+ * Parses a bundled Resources text asset into T with LitJson; if the asset is missing or not JSON, it
+ * logs an error, hands back a new default T and returns false.
  */
 using UnityEngine;
 using LitJson;
@@ -17,7 +17,7 @@ public class JsonFileData
 	        Resources.UnloadAsset(res);
 	        return true;
 		}
-		catch(System.NullReferenceException)
+		catch(System.Exception e) when (e is System.NullReferenceException || e is JsonException)
 		{
 			string msg = string.Format("{0} 파일이 존재하지 않거나 JSON파일이 아닙니다. 기본 복구 데이터로 대체됩니다.", path);
 			Debug.LogError(msg);

@@ -12,7 +12,8 @@ public class LargeCountingLabel : MonoBehaviour {
 		get { return number; }
 		set {
 			if (isInitialize) {
-				StartCoroutine(CountingAnimation(value, playTime));
+				if (isActive) StartCoroutine(CountingAnimation(value, playTime));
+				else InitNumber(value);
 			}
 		}
 	}
@@ -28,7 +29,7 @@ public class LargeCountingLabel : MonoBehaviour {
 		isActive = true;
 	}
 
-	void OnDesable() {
+	void OnDisable() {
 		isActive = false;
 	}
 
@@ -47,7 +48,7 @@ public class LargeCountingLabel : MonoBehaviour {
 		while (isActive && this.number == number && currentNo < endNo) {
 			yield return new WaitForEndOfFrame();
 			currentNo += Time.deltaTime * speed;
-			if (currentNo <= endNo) {
+			if (currentNo <= endNo && this.number == number) {
 				if (unit > 0) {
 					label.text = string.Format("{0:F3} {1}", currentNo, unitStr);
 				} else if (unit == 0) {

@@ -343,7 +343,7 @@ public class LargeInt {
 
 	public static LargeInt operator/(LargeInt no1, int divider) {
 		LargeInt retVal = 0;
-		LargeInt remainValue = no1.Clone();
+		LargeInt remainValue = no1.Abs();
 
 		int signValue = 1;
 
@@ -352,12 +352,16 @@ public class LargeInt {
 			signValue = -1;
 		}
 
-		while (remainValue >= divider) {
-			remainValue -= divider;
-			retVal += 1;		
+		// long division, one unit of 1000 at a time from the top
+		long remain = 0;
+		for (int i = remainValue.maxUnit; i >= 0; i--) {
+			remain = remain * default_multiply + remainValue.GetUnitValue(i);
+			retVal = retVal * default_multiply + (int)(remain / divider);
+			remain %= divider;
 		}
 
 		retVal.sign = no1.sign * signValue;
+		retVal.Relocation();
 		return retVal;
 	}
 	
@@ -388,6 +392,7 @@ public class LargeInt {
 		}
 
 		retVal.sign = no1.sign * no2.sign;
+		retVal.Relocation();
 		return retVal;
 	}
 
@@ -511,7 +516,7 @@ public class LargeInt {
 	public long ToLong() {
 		long sum = 0;
 
-		ulong multiplierValue = (ulong)Mathf.FloorToInt(Mathf.Pow(1000, minUnit));
+		ulong multiplierValue = (ulong)System.Math.Pow(1000, minUnit);
 
 		for (int i = minUnit; i <= maxUnit; ++i) {
 			sum += (long)(GetUnitValue(i) * multiplierValue);

@@ -87,7 +87,7 @@ public class Monster : MonoBehaviour {
 
 	public void Disable() {
 		transform.localScale = Vector3.one;
-		monSprite.transform.localEulerAngles = Vector3.one;
+		monSprite.transform.localEulerAngles = Vector3.zero;
 		gameObject.SetActive(false);
 
 		dieEventListener(gameObject);

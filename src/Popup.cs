@@ -56,6 +56,7 @@ public class Popup : MonoBehaviour
         if (isShow) return;
         
         isShow = true;
+        CancelInvoke("PopupOff");
         
         gameObject.SetActive(true);
 

@@ -2,8 +2,9 @@
  * Drives the title scene. Start hides the system UI, loads strings and game data, sets up in-app
  * purchases and shows the logo for fenviVikLogoShowTime seconds. It then activates Play Games and,
  * if the user is not yet authenticated, starts sign-in. The sign-in callback records a login or
- * logout and ends loading by showing the title and the touch prompt. Only after that does a touch
- * load MainScene additively, after which this object destroys itself; Escape quits at any time.
+ * logout and ends loading by showing the title and the touch prompt; an authenticated user's loading
+ * ends at once. Only after that does a touch (the first one) load MainScene additively, after which
+ * this object destroys itself; Escape quits at any time.
  */
 using UnityEngine;
 using System.Collections;
@@ -58,11 +59,15 @@ public class TitleMgr : MonoBehaviour
 		GooglePlayGames.PlayGamesPlatform.Activate ();
 		loadingMgr.SetActive(true);
 		
-		// Sign-in is started only for a user who is not authenticated; its callback is what
-		// reaches DataLoadingComplete.
+		// Sign-in is started only for a user who is not authenticated, and its callback then
+		// reaches DataLoadingComplete; an authenticated user completes loading at once.
 		if(!Social.Active.localUser.authenticated)
 		{
 			SignIncheck();
+		}
+		else
+		{
+			DataLoadingComplete();
 		}
 	}
 	
@@ -84,11 +89,12 @@ public class TitleMgr : MonoBehaviour
 	
 	public void OnTouchScreen()
 	{
-		// Touches are ignored until loading has completed.
+		// Touches are ignored until loading has completed, and after the first one.
 		if(!isLoadingComplete)
 		{
 			return;
 		}
+		isLoadingComplete = false;
 		
 		StartCoroutine("LoadMainScene");
 	}

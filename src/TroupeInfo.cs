@@ -158,6 +158,7 @@ public class TroupeInfo {
 	}
 
 	public void UpdateAnimalCnt() {
+		totalAnimalCnt = 0;
 		foreach(TroupeData data in list)
 		{
 			if(data == null) continue;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 public class WakeUpMarkMgr : MonoBehaviour {
 
@@ -16,6 +17,7 @@ public class WakeUpMarkMgr : MonoBehaviour {
 	
 	public GameObject wakeUpPrefab;
 	ObjectPool<GameObject> objectPool;
+	readonly Dictionary<GameObject, Transform> followTargets = new Dictionary<GameObject, Transform>();
 	
 	readonly Vector3 margin = new Vector3(270f, 54f, 0f);
 
@@ -43,6 +45,7 @@ public class WakeUpMarkMgr : MonoBehaviour {
 		GameObject wakeUpObj = objectPool.Pop();
 		wakeUpObj.SetActive(true);
 		wakeUpObj.name = string.Format("WakeUpMark({0})", target.name);
+		followTargets[wakeUpObj] = target;
 		
 		StartCoroutine(FllowTarget(target, wakeUpObj));
 		
@@ -50,7 +53,7 @@ public class WakeUpMarkMgr : MonoBehaviour {
 	}
 	
 	IEnumerator FllowTarget(Transform target, GameObject wakeUpObj){
-		while(wakeUpObj.activeSelf){
+		while(wakeUpObj.activeSelf && followTargets[wakeUpObj] == target){
 			wakeUpObj.transform.parent = target;
 			wakeUpObj.transform.localPosition = margin;
 			wakeUpObj.transform.parent = transform;

@@ -32,7 +32,7 @@ public class WindLine : MonoBehaviour
                 if (transform.localPosition.x > rightX)
                 {
                     var pos = transform.localPosition;
-                    pos.x = leftX - (pos.x - rightX);
+                    pos.x = leftX + (pos.x - rightX);
                     transform.localPosition = pos;
 
                     moveVec = GetMoveVec();

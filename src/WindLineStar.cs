@@ -35,7 +35,7 @@ public class WindLineStar : MonoBehaviour
                 if (transform.localPosition.x > rightX)
                 {
                     var pos = transform.localPosition;
-                    pos.x = leftX - (pos.x - rightX);
+                    pos.x = leftX + (pos.x - rightX);
                     transform.localPosition = pos;
                     moveVec = GetMoveVec();
                 }

@@ -103,6 +103,15 @@ public class GameJobTests
 		Assert.Equal(3, Combo);
 		Tap(Single().gameObject);
 		Assert.Equal(0, Combo);
+
+		// A new run of combos: the count for 7 is the first one used above, back from its pool.
+		for (int i = 0; i < 40 && Combo < 7; i++)
+		{
+			Block next = Group();
+			if (next != null) Tap(next.gameObject);
+			Wait(0.4f);
+		}
+		Assert.Contains("\"X 7\"", Show("ComboSet"));
 	}
 
 	[Fact]
@@ -149,6 +158,10 @@ public class GameJobTests
 		Tap(Group().gameObject);
 		Assert.Equal(0, Combo);
 
+		shell.Execute("tap ResumeBtn");
+		shell.Execute("tap PauseBtn");   // again at once, while the popup is still closing
+		Wait(0.5f);
+		Assert.Contains("ResumeBtn", Show());
 		shell.Execute("tap ResumeBtn");
 		Wait(0.5f);
 		Assert.DoesNotContain("BoardCover", Show());

@@ -127,10 +127,13 @@ public class MainJobTests
 		Assert.True(Shown("TitleImage"));
 		Assert.Equal("Touch the screen", Text("TouchScreen"));
 
+		// Two touches before the main scene has loaded load it once.
+		UICamera.Click(Shell.Find("TouchArea"));
 		Do("tap TouchArea");
 		Do("wait 0.5");
 		Assert.True(Shown("Main/GameStartBtn"));
 		Assert.False(Shown("Title"));
+		Assert.Single(Do("show").Split('\n'), line => line == "Main");
 
 		Player.Reset();
 		Scenes.Start("TitleScene");
@@ -281,10 +284,10 @@ public class MainJobTests
 		Assert.True(GameData.user.gold > before);
 		Assert.False(Shown("Troupe1/NewMark"));
 		Do("tap Troupe2");
-		Do("wait 1.2");
 		Assert.False(Shown("Troupe2/SleepMark"));
 		Assert.True(GameData.user.gold >= before + GameData.troupe.GetTroupeData(2).maximumGold);
 
+		// Bought at once, while the gold label still counts that harvest up: it ends on what is left.
 		TroupeData data = GameData.troupe.GetTroupeData(1);
 		int cost = GameData.outputInfo.GetupgradeCost(1, 0);
 		int next = GameData.outputInfo.GetMaxOutput(1, 1);
@@ -642,6 +645,14 @@ public class MainJobTests
 		Do("tap CloseBtn");
 		Assert.True(Shown("TitleUI"));
 		Assert.False(Shown("Ready"));
+
+		// Back on the title once signed in: loading ends and a touch is taken.
+		Do("wait 1.2");
+		Player.Reset();
+		Scenes.Start("ReadyScene");
+		Do("tap CloseBtn");
+		Do("wait 1.2");
+		Assert.True(Shown("TouchScreen"));
 
 		Player.Reset();
 		Scenes.Start("ReadyScene");

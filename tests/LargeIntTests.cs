@@ -19,6 +19,8 @@ public class LargeIntTests
 	[Theory]
 	[InlineData("1234", 3, "3702", "411", 2.5f, "3085")]
 	[InlineData("999999", 1000, "999999000", "999", 1.25f, "1249998")]
+	[InlineData("-1500", 3, "-4500", "-500", 2.5f, "-3750")]
+	[InlineData("1000000000", 7, "7000000000", "142857142", 0.5f, "500000000")]
 	public void ScalarArithmetic(string value, int n, string times, string divided, float f, string timesFloat)
 	{
 		LargeInt x = value;

@@ -300,6 +300,8 @@ namespace GAME
         {
             if (status != GAME_STATUS.Play || !btnClick) return;
 
+            hintCheckTime = 0f;
+
             if (block.sameSymbolList != null && block.sameSymbolList.Count >= 3)
             {
                 comboChecker.UpdateCombo();

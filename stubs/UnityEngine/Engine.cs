@@ -309,9 +309,10 @@ namespace UnityEngine
 			s_Invokes.Add(new Invocation { owner = owner, method = method, time = Time.s_Time + time, frame = Time.frameCount });
 		}
 
-		static void CancelInvokes(MonoBehaviour owner)
+		// All of the owner's pending invokes, or only those of the method named.
+		internal static void CancelInvokes(MonoBehaviour owner, string method = null)
 		{
-			s_Invokes.RemoveAll(i => i.owner == owner);
+			s_Invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
 		}
 
 		internal static void TickInvokes()

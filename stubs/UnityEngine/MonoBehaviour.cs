@@ -98,5 +98,7 @@ namespace UnityEngine
 		}
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
+
+		public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
 	}
 }
