@@ -309,8 +309,7 @@ namespace UnityEngine
 			s_Invokes.Add(new Invocation { owner = owner, method = method, time = Time.s_Time + time, frame = Time.frameCount });
 		}
 
-		// All of the owner's pending invokes, or only those of the method named.
-		internal static void CancelInvokes(MonoBehaviour owner, string method = null)
+		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
 			s_Invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
 		}
@@ -400,7 +399,7 @@ namespace UnityEngine
 			if (b is MonoBehaviour mb)
 			{
 				mb.StopAllCoroutines();
-				CancelInvokes(mb);
+				CancelInvoke(mb, null);
 			}
 		}
 

@@ -98,7 +98,6 @@ namespace UnityEngine
 		}
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
-
-		public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
+		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 	}
 }
