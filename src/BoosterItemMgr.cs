@@ -21,7 +21,7 @@ public class BoosterItemMgr : MonoBehaviour
 			BoosterItemUI item = items[i];
 			item.Index = i;
 			item.ItemType = itemDatas[i].itemType;
-			item.Content = StrMgr.GetStr(39+i);
+			item.Content = StrMgr.GetStr((int)StrMgr.BoosterItemKey.Item_01 + i);
 		}
 	}
 	

@@ -32,7 +32,7 @@ public class BoosterItemUI : MonoBehaviour
 			if(cost == 0)
 			{
 				itemCostLabel.color = Color.white;
-				itemCostLabel.text = StrMgr.GetStr(45);
+				itemCostLabel.text = StrMgr.GetStr((int)StrMgr.Etc.Free);
 			}
 			else
 			{

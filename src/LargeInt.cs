@@ -308,7 +308,7 @@ public class LargeInt {
 			for (int i = 0; i <= bigInt.maxUnit; i++) {
 				if (tempValues[i] < 0) {
 					tempValues[i + 1]--;
-					tempValues[i] += 1000;
+					tempValues[i] += default_multiply;
 				}
 
 				retVal.values.Add((uint)tempValues[i]);
@@ -316,7 +316,7 @@ public class LargeInt {
 			for (int i = bigInt.maxUnit + 1; i <= smallInt.maxUnit; i++) {
 				if (tempValues[i] < 0) {
 					tempValues[i + 1]--;
-					tempValues[i] += 1000;
+					tempValues[i] += default_multiply;
 				}
 
 				retVal.values.Add((uint)tempValues[i]);
@@ -402,7 +402,7 @@ public class LargeInt {
 		int integerPart = (int)no2;
 		float comma = no2 - integerPart;
 
-		retVal = retVal * Mathf.FloorToInt(comma * 1000 * 1000);
+		retVal = retVal * Mathf.FloorToInt(comma * default_multiply * default_multiply);
 		retVal.minUnit -= 2;
 		retVal.maxUnit -= 2;
 		retVal.Relocation();
@@ -432,7 +432,7 @@ public class LargeInt {
 
 			tempUnitValues.Add(readValue % default_multiply);
 
-			uint over1000 = readValue / 1000; 
+			uint over1000 = readValue / default_multiply; 
 			if (over1000 > 0) {
 				SetData(GetUnitValue(i+1) + over1000, i+1);
 			}
@@ -496,17 +496,17 @@ public class LargeInt {
 	}
 
 	public float GetSympleNumber(int unit) {
-		return GetUnitValue(unit) + (float)GetUnitValue(unit - 1) / 1000;
+		return GetUnitValue(unit) + (float)GetUnitValue(unit - 1) / default_multiply;
 	}
 
 	public int ToInt() {
 		int sum = 0;
 
-		uint multiplierValue = (uint)Mathf.FloorToInt(Mathf.Pow(1000, minUnit));
+		uint multiplierValue = (uint)Mathf.FloorToInt(Mathf.Pow(default_multiply, minUnit));
 
 		for (int i = minUnit; i <= maxUnit; ++i) {
 			sum += (int)(GetUnitValue(i) * multiplierValue);
-			multiplierValue *= 1000;
+			multiplierValue *= default_multiply;
 		}
 		sum *= sign;
 
@@ -516,11 +516,11 @@ public class LargeInt {
 	public long ToLong() {
 		long sum = 0;
 
-		ulong multiplierValue = (ulong)System.Math.Pow(1000, minUnit);
+		ulong multiplierValue = (ulong)System.Math.Pow(default_multiply, minUnit);
 
 		for (int i = minUnit; i <= maxUnit; ++i) {
 			sum += (long)(GetUnitValue(i) * multiplierValue);
-			multiplierValue *= 1000;
+			multiplierValue *= default_multiply;
 		}
 		sum *= sign;
 

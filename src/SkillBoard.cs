@@ -164,7 +164,7 @@ public class SkillBoard : MonoBehaviour
 		skillIcon.spriteName = null;
 		descriptionLabel.text = null;
 		levelLabel.text = null;
-		upgradeCostLabel.text = StrMgr.GetStr(44);
+		upgradeCostLabel.text = StrMgr.GetStr((int)StrMgr.Etc.NoSkill);
 		upgradeBtn.enabled = false;
 		upgradeBtn.SetState(UIButtonColor.State.Disabled, true);
 	}

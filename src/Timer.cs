@@ -4,7 +4,7 @@ public class Timer : MonoBehaviour {
 	public UISlider slider;
 	public UILabel label;
 
-	private float second = 30f;
+	private float second = default_max_second;
 	public float Second {
 		get { return second; }
 		set {
@@ -26,7 +26,7 @@ public class Timer : MonoBehaviour {
 
 	public Transform aniObj;
 
-	private float maxSecond = 30f;
+	private float maxSecond = default_max_second;
 	public float MaxSecond { get { return maxSecond; } }
 
 	public const float default_max_second = 30f;

@@ -344,11 +344,11 @@ namespace GAME
 
 
 		/// <summary>
-		/// The int overload excludes 4, so only the first four SYMBOL values are drawn.
+		/// The int overload excludes SYMBOL_CNT, so only the first four SYMBOL values are drawn.
 		/// </summary>
 		public SYMBOL RandomSymbol()
 		{
-			return (SYMBOL)UnityEngine.Random.Range(0, 4);
+			return (SYMBOL)UnityEngine.Random.Range(0, SYMBOL_CNT);
 		}
 		#endregion
 

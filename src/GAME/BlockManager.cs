@@ -54,10 +54,10 @@ namespace GAME {
 		public void InitBlocks() {
 			this.originalPos = this.transform.localPosition;
 			this.counting = new Dictionary<int, int>();
-			this.blocks = new Block[7, 7];
+			this.blocks = new Block[Block.WIDTH_CNT, Block.HEIGHT_CNT];
 
-			for(int i = 0; i <= 6; i++)	{
-				for(int j = 0; j <= 6; j++)	{
+			for(int i = 0; i <= Block.INDEX_MAX_X; i++)	{
+				for(int j = 0; j <= Block.INDEX_MAX_Y; j++)	{
 					this.blocks[i, j] = Block.MakeBlock(i, j, this.transform);
 				}
 			}
@@ -90,10 +90,10 @@ namespace GAME {
 		}
 
 		private void ComputeSameSymbolList() {
-			bool[][] isMarking = new bool[7][];
-			for(int i = 0; i <= 6; i++) {
-				isMarking[i] = new bool[7];
-				for(int j = 0; j <= 6; j++) {
+			bool[][] isMarking = new bool[Block.WIDTH_CNT][];
+			for(int i = 0; i <= Block.INDEX_MAX_X; i++) {
+				isMarking[i] = new bool[Block.HEIGHT_CNT];
+				for(int j = 0; j <= Block.INDEX_MAX_Y; j++) {
 					if (this.blocks[i, j] == null) {
 						continue;
 					}
@@ -103,8 +103,8 @@ namespace GAME {
 			}
 			this.hintList.Clear();
 
-			for(int i = 0; i <= 6; i++)	{
-				for(int j = 0; j <= 6; j++)	{
+			for(int i = 0; i <= Block.INDEX_MAX_X; i++)	{
+				for(int j = 0; j <= Block.INDEX_MAX_Y; j++)	{
 					if (isMarking[i][j]) {
 						continue;
 					}
@@ -151,14 +151,14 @@ namespace GAME {
 		}
 
 		private bool InfectionBlock(int x, int y, SYMBOL symbol, List<Block> destroyList) {
-			if (x < 0 || x > 6 || y < 0 || y > 6) {
+			if (x < 0 || x > Block.INDEX_MAX_X || y < 0 || y > Block.INDEX_MAX_Y) {
 				return false;
 			}
 			Block block = this.blocks[x, y];
 			if (block == null) {
 				return false;
 			}
-			if ((int)symbol >= 8) {
+			if (symbol >= SYMBOL.PowerUp) {
 				return false;
 			}
 			if (symbol != block.Symbol) {
@@ -217,7 +217,7 @@ namespace GAME {
 				break;
 			}
 			this.ComputeSameSymbolList();
-			PuzzleItem useItem = (PuzzleItem)((int)itemBlock.Symbol - 8);
+			PuzzleItem useItem = (PuzzleItem)((int)itemBlock.Symbol - (int)SYMBOL.PowerUp);
 			this.activeItemList.RemoveAll(item => {
 				return item == useItem;
 			});
@@ -283,7 +283,7 @@ namespace GAME {
 					return puzzleItem == pItem;
 				});
 			}
-			return (SYMBOL)((int)items[UnityEngine.Random.Range(0, items.Count)] + 8);
+			return (SYMBOL)((int)items[UnityEngine.Random.Range(0, items.Count)] + (int)SYMBOL.PowerUp);
 		}
 
 		public void MissClick(Block block) {
@@ -344,7 +344,7 @@ namespace GAME {
 		}
 
 		private bool IsOutOfIndex(int x, int y) {
-			return (x < 0 || x > 6 || y < 0 || y > 6);
+			return (x < 0 || x > Block.INDEX_MAX_X || y < 0 || y > Block.INDEX_MAX_Y);
 		}
 
 		public void DestroyBlock(Block block, bool isFeverMode) {
@@ -358,9 +358,9 @@ namespace GAME {
 			List<int> countList = new List<int>();
 			List<Block> spareList = new List<Block>();
 			this.dropCheckList.Clear();
-			for(int i = 0; i <= 6; i++) {
+			for(int i = 0; i <= Block.INDEX_MAX_X; i++) {
 				int cnt = 0;
-				for(int j = 6; j >= 0; j--) {
+				for(int j = Block.INDEX_MAX_Y; j >= 0; j--) {
 					if(cnt > 0 && this.blocks[i, j] != null){
 						this.dropCheckList.Add(this.blocks[i, j]);
 						blockList.Add(this.blocks[i, j]);
@@ -390,7 +390,7 @@ namespace GAME {
 			if (this.IsItemBlock()) {
 				Block randomBlock = spareList[UnityEngine.Random.Range(0, spareList.Count)];
 				randomBlock.Symbol = this.GetRandomItemBlock();
-				PuzzleItem selectedItem = (PuzzleItem)((int)randomBlock.Symbol - 8);
+				PuzzleItem selectedItem = (PuzzleItem)((int)randomBlock.Symbol - (int)SYMBOL.PowerUp);
 				this.itemCounting[selectedItem]++;
 				this.activeItemList.Add(selectedItem);
 				if (this.itemCounting[selectedItem] >= this.itemMaxCnt) {
@@ -419,11 +419,11 @@ namespace GAME {
 
 		private void AddMatchingGroup() {
 			Dictionary<int, List<List<Block>>> twoOrOne = new Dictionary<int, List<List<Block>>>();
-			bool[,] isMarkBlocks = new bool[7, 7];
+			bool[,] isMarkBlocks = new bool[Block.WIDTH_CNT, Block.HEIGHT_CNT];
 			twoOrOne.Add(1, new List<List<Block>>());
 			twoOrOne.Add(2, new List<List<Block>>());
-			for (int i = 0; i <= 6; i++) {
-				for (int j = 0; j <= 6; j++) {
+			for (int i = 0; i <= Block.INDEX_MAX_X; i++) {
+				for (int j = 0; j <= Block.INDEX_MAX_Y; j++) {
 					if (isMarkBlocks[i, j]) {
 						continue;
 					}
@@ -501,14 +501,14 @@ namespace GAME {
 		public void ShakeBlocks() {
 			List<Block> lists = new List<Block>();
 			shakeCheckList = new List<Block>();
-			for(int i = 0; i <= 6; i++) {
-				for(int j = 0; j <= 6; j++) {
+			for(int i = 0; i <= Block.INDEX_MAX_X; i++) {
+				for(int j = 0; j <= Block.INDEX_MAX_Y; j++) {
 					lists.Add(this.blocks[i, j]);
 					shakeCheckList.Add(this.blocks[i, j]);
 				}
 			}
-			for(int i = 0; i <= 6; i++) {
-				for(int j = 0; j <= 6; j++) {
+			for(int i = 0; i <= Block.INDEX_MAX_X; i++) {
+				for(int j = 0; j <= Block.INDEX_MAX_Y; j++) {
 					this.blocks[i, j] = lists[UnityEngine.Random.Range(0, lists.Count)];
 					this.blocks[i, j].MoveTo(i, j, ShakeMoveBlock, 0f);
 					lists.Remove(this.blocks[i,j]);

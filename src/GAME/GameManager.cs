@@ -222,7 +222,7 @@ namespace GAME
                 }
             }
 
-            timer.SetMaxSecond(30f + skAddTime);
+            timer.SetMaxSecond(Timer.default_max_second + skAddTime);
 
             status = GAME_STATUS.Ready;
 
@@ -243,9 +243,9 @@ namespace GAME
             blockMgr.InitBlocks();
 
             Block[,] blocks = blockMgr.GetBlocks();
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < Block.WIDTH_CNT; i++)
             {
-                for (int j = 0; j < 7; j++)
+                for (int j = 0; j < Block.HEIGHT_CNT; j++)
                 {
                     Block block = blocks[i, j];
 
