@@ -64,14 +64,14 @@ public class BoosterItemMgr : MonoBehaviour
 			
 			if(items[i].IsSelect)
 			{
-				if((LargeInt)items[i].Cost > remainGold)
+				if(items[i].Cost > remainGold)
 				{
 					items[i].IsSelect = false;
 					GameData.inGameData.lastUseItem[i] = false;
 				}
 				else
 				{
-					remainGold = remainGold - (LargeInt)items[i].Cost;
+					remainGold = remainGold - items[i].Cost;
 					GameData.inGameData.lastUseItem[i] = true;
 				}
 			}
@@ -103,12 +103,12 @@ public class BoosterItemMgr : MonoBehaviour
 	
 	private void UpdateGoldLabel()
 	{
-		goldLabel.Number = GameData.user.gold - (LargeInt)GetTotalGold();
+		goldLabel.Number = GameData.user.gold - GetTotalGold();
 		
 		foreach(BoosterItemUI item in items)
 		{
 			if(!item.IsSelect)
-				item.IsUseable = ((LargeInt)item.Cost <= goldLabel.Number);
+				item.IsUseable = (item.Cost <= goldLabel.Number);
 		}
 	}
 	

@@ -56,7 +56,7 @@ public class Cloud : MonoBehaviour {
     }
 
     private Vector3 GetStartPosition() {
-        return new Vector3(startX, (float)ySample[Random.Range(0, ySample.Length)], 0f);
+        return new Vector3(startX, ySample[Random.Range(0, ySample.Length)], 0f);
     }
 
     private Vector3 GetRandomScale() {

@@ -36,7 +36,7 @@ public class ComboChecker : MonoBehaviour {
 	}
 
 	public void CheckStart() {
-		this.objectPool = new ObjectPool<ComboCount>((short)7, MakeComboCount, true);
+		this.objectPool = new ObjectPool<ComboCount>(7, MakeComboCount, true);
 		this.Reset();
 		this.feverEffect.Init();
 		StartCoroutine(this.TimeCheck());

@@ -471,8 +471,7 @@ public class LargeInt {
 			valueStrs[index] = GetUnitValue(maxUnit - index).ToString("000");
 		}
 
-		string retVal = GetSignString() + string.Join(sparater, valueStrs);
-		return retVal;
+		return GetSignString() + string.Join(sparater, valueStrs);
 	}
 
 	public override string ToString() {

@@ -38,7 +38,7 @@ public class MainManager : SceneManaer
         _instance = this;
 
         TutorialMainMgr.Instance.Init(this);
-        goldLabel.InitNumber((LargeInt)0);
+        goldLabel.InitNumber(0);
         diaLabel.InitNumber(0);
 
         goldLabel.Number = GameData.user.gold;

@@ -73,9 +73,7 @@ public class MonsterMgr : MonoBehaviour {
 
 	private MonsterData NewMonsterData() {
 		int randomIndex = RandomChance.GetRandomIndex(appearChances);
-		MonsterData data = monDatas[randomIndex];
-		
-		return data;
+		return monDatas[randomIndex];
 	}
 
 	public void RecoveryMonster() {
@@ -173,7 +171,6 @@ public class MonsterMgr : MonoBehaviour {
 
 
 	public Monster GetCatchMonster() {
-		Monster monster = catchMonster.Dequeue();
-		return monster;
+		return catchMonster.Dequeue();
 	}
 }

@@ -100,7 +100,7 @@ public class StageSelectMgr : SceneManaer
 		scrollViewPooling = new ScrollViewPooling<StageListItem, GameData.StageData>(scrollView, dataList, MakeStageListItem, new Vector2(450,110));
 		
 		boosterItemMgr.Init();
-		stageGoldLabel.InitNumber((LargeInt)0);
+		stageGoldLabel.InitNumber(0);
 	}
 
 
@@ -170,9 +170,9 @@ public class StageSelectMgr : SceneManaer
 	{
 		GameData.StageData stageData = dataList[selectStageIndex];
 		boosterItemMgr.SetStage(stageData.StageNumber);
-		stageGoldLabel.Number = (LargeInt)stageData.gold;
+		stageGoldLabel.Number = stageData.gold;
 		
-		if(goldLabel.Number < (LargeInt)stageData.gold)
+		if(goldLabel.Number < stageData.gold)
 		{
 			stageGoldLabel.label.color = Color.red;
 			startBtn.enabled = false;
@@ -238,7 +238,7 @@ public class StageSelectMgr : SceneManaer
 				return true;	
 			}
 		}
-		return ((LargeInt)boosterItemMgr.GetTotalGold() + stageGoldLabel.Number <= GameData.user.gold);
+		return (boosterItemMgr.GetTotalGold() + stageGoldLabel.Number <= GameData.user.gold);
 	}
 	
 	private void GameStart()
@@ -249,7 +249,7 @@ public class StageSelectMgr : SceneManaer
 		
 		if(GameData.inGameData.lastStage != 5 || (GameData.user.tutorialStep != TutorialStep.BossStageStart && GameData.user.tutorialStep != TutorialStep.BossStageNoneClear))
 		{
-			GameData.user.gold -= (LargeInt)(boosterItemMgr.GetTotalGold() + dataList[selectStageIndex].gold);
+			GameData.user.gold -= boosterItemMgr.GetTotalGold() + dataList[selectStageIndex].gold;
 			GameData.user.Save();
 		}
 		
@@ -300,7 +300,7 @@ public class StageSelectMgr : SceneManaer
 		{
 			item.Cost = 0;
 		}
-		stageGoldLabel.InitNumber((LargeInt)0);
+		stageGoldLabel.InitNumber(0);
 		stageGoldLabel.label.color = Color.white;
 		startBtn.enabled = true;
 		startBtn.SetState(UIButtonColor.State.Normal, true);

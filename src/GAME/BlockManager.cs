@@ -278,9 +278,8 @@ namespace GAME {
 		private SYMBOL GetRandomItemBlock() {
 			List<PuzzleItem> items = new List<PuzzleItem>(this.useItem);
 			foreach (PuzzleItem item in this.activeItemList) {
-				PuzzleItem pItem = item;
 				items.RemoveAll(puzzleItem => {
-					return puzzleItem == pItem;
+					return puzzleItem == item;
 				});
 			}
 			return (SYMBOL)((int)items[UnityEngine.Random.Range(0, items.Count)] + (int)SYMBOL.PowerUp);
