@@ -97,9 +97,9 @@ public class ComboChecker : MonoBehaviour {
 		comboCount.Show(cnt);
 	}
 
-	public void OnFinishComboCount(ComboCount comboCnt) {
-		comboCnt.gameObject.SetActive(false);
-		this.objectPool.Push(comboCnt);
+	public void OnFinishComboCount(ComboCount comboCount) {
+		comboCount.gameObject.SetActive(false);
+		this.objectPool.Push(comboCount);
 	}
 
 	private ComboCount MakeComboCount() {

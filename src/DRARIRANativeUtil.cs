@@ -153,7 +153,7 @@ public class DRARIRANativeUtil : MonoBehaviour
     #endregion
 
     #region Access function
-    public static void SetHideSystemUI(bool _b)
+    public static void SetHideSystemUI(bool hide)
     {
         if (GetSDKVersion() < 19) // android 4.4보다 작으면 무시
             return;
@@ -164,7 +164,7 @@ public class DRARIRANativeUtil : MonoBehaviour
             go.AddComponent<DRARIRANativeUtil>();
         }
 
-        mIsHideSystemUI = _b;
+        mIsHideSystemUI = hide;
     }
 
     static public void SetAlarm()

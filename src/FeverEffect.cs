@@ -36,10 +36,10 @@ public class FeverEffect : MonoBehaviour {
         widget.color = startColor;
         feverLabel.SetActive(true);
 
-        foreach (UITweener tweeners in feverLabelTweenerList)
+        foreach (UITweener tweener in feverLabelTweenerList)
         {
-            tweeners.ResetToBeginning();
-            tweeners.enabled = true;
+            tweener.ResetToBeginning();
+            tweener.enabled = true;
         }
     }
 }

@@ -51,7 +51,7 @@ public class HeartParticle : MonoBehaviour {
 
         Vector3 firstTarget = startPosition + dirVec * firstDistance;
 
-        float f = Random.Range(0.5f, 0.5f);
+        float waveCount = Random.Range(0.5f, 0.5f);
 
         while (totalDistance < firstDistance)
         {
@@ -61,7 +61,7 @@ public class HeartParticle : MonoBehaviour {
             Vector3 realMoveVec = moveVec * time + 0.5f * accVec * time * time;
             totalDistance = Vector3.Distance(Vector3.zero, realMoveVec);
 
-            transform.localPosition = startPosition + realMoveVec + upVec * Mathf.Sin(2 * f * totalDistance / firstDistance * Mathf.PI);
+            transform.localPosition = startPosition + realMoveVec + upVec * Mathf.Sin(2 * waveCount * totalDistance / firstDistance * Mathf.PI);
         }
 
         transform.localPosition = firstTarget;

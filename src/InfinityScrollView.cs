@@ -1,9 +1,9 @@
 using UnityEngine;
 
 public class InfinityScrollView : UIScrollView {
-	public delegate void f(UIPanel panel, Transform transform);
+	public delegate void UpdatePositionFunc(UIPanel panel, Transform transform);
 
-	private f updatePosition;
+	private UpdatePositionFunc updatePosition;
 
 	public override void UpdateScrollbars(bool recalculateBounds)
 	{
@@ -19,7 +19,7 @@ public class InfinityScrollView : UIScrollView {
 			updatePosition(panel, transform);
 	}
 
-	public void SetUpdatePosition(f updatePosition) {
+	public void SetUpdatePosition(UpdatePositionFunc updatePosition) {
 		this.updatePosition = updatePosition;
 	}
 }

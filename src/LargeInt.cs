@@ -280,32 +280,32 @@ public class LargeInt {
 				return new LargeInt(0);
 			}
 
-			LargeInt bigInt = no1Abs;
-			LargeInt smallInt = no2Abs;
+			LargeInt smallInt = no1Abs;
+			LargeInt bigInt = no2Abs;
 			retVal.sign = no2.sign;
 			if (no1Abs > no2Abs) {
-				bigInt = no2Abs;
-				smallInt = no1Abs;
+				smallInt = no2Abs;
+				bigInt = no1Abs;
 				retVal.sign = no1.sign;
 			}
 
 			List<long> tempValues = new List<long>();
 
-			for (int i = 0; i < smallInt.minUnit; i++) {
+			for (int i = 0; i < bigInt.minUnit; i++) {
 				tempValues.Add(0);
 			}
 
-			foreach (uint v in smallInt.values) {
+			foreach (uint v in bigInt.values) {
 				tempValues.Add(v);
 			}
 
-			for (int i = 0; i <= bigInt.maxUnit; i++) {
-				tempValues[i] -= bigInt.GetUnitValue(i);
+			for (int i = 0; i <= smallInt.maxUnit; i++) {
+				tempValues[i] -= smallInt.GetUnitValue(i);
 			}
 
 			// calcurate remainder of 1000 value
 			retVal.values.Clear();
-			for (int i = 0; i <= bigInt.maxUnit; i++) {
+			for (int i = 0; i <= smallInt.maxUnit; i++) {
 				if (tempValues[i] < 0) {
 					tempValues[i + 1]--;
 					tempValues[i] += default_multiply;
@@ -313,7 +313,7 @@ public class LargeInt {
 
 				retVal.values.Add((uint)tempValues[i]);
 			}
-			for (int i = bigInt.maxUnit + 1; i <= smallInt.maxUnit; i++) {
+			for (int i = smallInt.maxUnit + 1; i <= bigInt.maxUnit; i++) {
 				if (tempValues[i] < 0) {
 					tempValues[i + 1]--;
 					tempValues[i] += default_multiply;
@@ -336,8 +336,8 @@ public class LargeInt {
 		return no1 + invert;
 	}
 
-	public static LargeInt operator/(LargeInt no1, float multiplier) {
-		float reverseValue = Mathf.Pow(multiplier, -1);
+	public static LargeInt operator/(LargeInt no1, float divisor) {
+		float reverseValue = Mathf.Pow(divisor, -1);
 		return no1 * reverseValue;
 	}
 

@@ -22,11 +22,11 @@ public class RandomChance
 		
 		int rd = Random.Range(0,sum); //전체합중 한값.. E [0, sum-1]
 		
-		foreach(int num in indexList)
+		foreach(int index in indexList)
 		{
-			rd = rd - chances[num];
+			rd = rd - chances[index];
 			if(rd < 0)
-				return num;
+				return index;
 		}
 		return indexList[indexList.Count - 1];
 	}

@@ -72,8 +72,8 @@ public class ScrollViewPooling<T, U> where T : class {
 			T viewObj = viewList[itemIndex];
 			viewList.Remove(itemIndex);
 
-			ScrollViewItem pref = viewObj as ScrollViewItem;
-			pref.gameObject.SetActive(false);
+			ScrollViewItem viewItem = viewObj as ScrollViewItem;
+			viewItem.gameObject.SetActive(false);
 
 			itemPool.Push(viewObj);
 		}
@@ -87,11 +87,11 @@ public class ScrollViewPooling<T, U> where T : class {
 
 		T itemObj = itemPool.Pop();
 
-		ScrollViewItem obj = itemObj as ScrollViewItem;
-		obj.Index = itemIndex;
-		obj.SetData(itemData);
-		obj.transform.localPosition = GetItemLocalPosition(itemIndex);
-		obj.gameObject.SetActive(true);
+		ScrollViewItem viewItem = itemObj as ScrollViewItem;
+		viewItem.Index = itemIndex;
+		viewItem.SetData(itemData);
+		viewItem.transform.localPosition = GetItemLocalPosition(itemIndex);
+		viewItem.gameObject.SetActive(true);
 
 		viewList.Add(itemIndex, itemObj);
 		activeCheckList[itemIndex] = true;

@@ -66,15 +66,15 @@ public class StageSelectMgr : SceneManaer
 		}
 		if(dataList[selectStageIndex].IsSelect == false)
 		{
-			int count = 0;
+			int index = 0;
 			foreach(GameData.StageData data in dataList)
 			{
 				if(data.IsSelect == true)
 				{
-					selectStageIndex = count;
+					selectStageIndex = index;
 					break;
 				}
-				count++;
+				index++;
 			}
 		}
 		
@@ -108,10 +108,10 @@ public class StageSelectMgr : SceneManaer
 	
 	private void OnClickStage(StageListItem item)
 	{
-		StageListItem temp =  scrollViewPooling.GetViewItem(selectStageIndex);
-		if(temp != null)
+		StageListItem prevItem =  scrollViewPooling.GetViewItem(selectStageIndex);
+		if(prevItem != null)
 		{
-			temp.Deselect();
+			prevItem.Deselect();
 		}
 		else
 		{

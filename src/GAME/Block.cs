@@ -160,10 +160,10 @@ namespace GAME
 		}
 
 		/// <summary>
-		/// Here y is a row offset added to the current row, e.g. row 2 dropping 3 ends on row 5.
+		/// rows is added to the current row, e.g. row 2 dropping 3 ends on row 5.
 		/// </summary>
-		public void Drop(int y, BlockEventFunction endEventListener, float delay) {
-			MoveTo(x, this.y + y, endEventListener, delay);
+		public void Drop(int rows, BlockEventFunction endEventListener, float delay) {
+			MoveTo(x, y + rows, endEventListener, delay);
 		}
 
 		public void Miss()

@@ -84,9 +84,9 @@ namespace GAME {
 		}
 
 		private Block MakePoolBlock() {
-			Block obj = Block.MakeBlock(0, -5, this.transform);
-			obj.gameObject.SetActive(false);
-			return obj;
+			Block block = Block.MakeBlock(0, -5, this.transform);
+			block.gameObject.SetActive(false);
+			return block;
 		}
 
 		private void ComputeSameSymbolList() {
@@ -127,8 +127,8 @@ namespace GAME {
 					}
 				}
 			}
-			foreach (Block item2 in hintList) {
-				int count = item2.sameSymbolList.Count;
+			foreach (Block hintBlock in hintList) {
+				int count = hintBlock.sameSymbolList.Count;
 				if (counting.ContainsKey(count) == false) {
 					counting.Add(count, 1);
 				} else {
@@ -301,9 +301,9 @@ namespace GAME {
 				List<Block> temps = new List<Block>();
 				foreach (Block bl in destroyList) {
 					List<Block> adjoins = this.GetAdjoinBlocks(bl);
-					foreach (Block bl2 in adjoins) {
-						if (bl2.IsItem) continue;
-						temps.Add(bl2);
+					foreach (Block adjoin in adjoins) {
+						if (adjoin.IsItem) continue;
+						temps.Add(adjoin);
 					}
 				}
 				foreach (Block item in temps) {
@@ -313,8 +313,8 @@ namespace GAME {
 				}
 			}
 			this.feverBlockCnt += destroyList.Count - removeCnt;
-			foreach (Block item2 in destroyList) {
-				this.DestroyBlock(item2, isFeverMode);
+			foreach (Block block in destroyList) {
+				this.DestroyBlock(block, isFeverMode);
 			}
 			this.MakeNewBlock();
 			if (this.tutoBlock == destroyList) {
@@ -453,8 +453,8 @@ namespace GAME {
 				Debug.LogError("logical error");
 			}
 			SYMBOL symbol = sameSymbolList[UnityEngine.Random.Range(0, sameSymbolList.Count)].Symbol;
-			foreach (Block bl2 in sameSymbolList) {
-				bl2.Symbol = symbol;
+			foreach (Block block in sameSymbolList) {
+				block.Symbol = symbol;
 			}
 		}
 
@@ -537,8 +537,8 @@ namespace GAME {
 				} else {
 					shownHintList = hint.sameSymbolList;
 				}
-				foreach(Block vinc in shownHintList) {
-					vinc.HintEffect();
+				foreach(Block block in shownHintList) {
+					block.HintEffect();
 				}
 			}
 		}
@@ -593,17 +593,17 @@ namespace GAME {
 		private List<Block> tutoBlock;
 		private int blockDefaultDepth;
 		public List<Block> HintBlockHightlight(Transform touchMark, int hightlightDepth) {
-			Block newBlock = hintList[UnityEngine.Random.Range(0, hintList.Count)];
-			this.blockDefaultDepth = newBlock.sprite.depth;
-			this.tutoBlock = newBlock.sameSymbolList;
+			Block hintBlock = hintList[UnityEngine.Random.Range(0, hintList.Count)];
+			this.blockDefaultDepth = hintBlock.sprite.depth;
+			this.tutoBlock = hintBlock.sameSymbolList;
 			Transform oldParent = touchMark.parent;
 			touchMark.parent = transform;
-			touchMark.localPosition = newBlock.transform.localPosition;
+			touchMark.localPosition = hintBlock.transform.localPosition;
 			touchMark.parent = oldParent;
-			foreach (Block block in newBlock.sameSymbolList) {
+			foreach (Block block in hintBlock.sameSymbolList) {
 				block.sprite.depth = hightlightDepth;
 			}
-			return newBlock.sameSymbolList;
+			return hintBlock.sameSymbolList;
 		}
 
 		private void RestoreBlockHightlight() {

@@ -43,7 +43,7 @@ namespace GAME
         ComboChecker comboChecker;
         GameData.StageData stageData;
 
-        bool btnClick;           //블럭 터치 가능한지
+        bool canTouchBlock;           //블럭 터치 가능한지
 
         public bool IsFeverMode
         {
@@ -78,7 +78,7 @@ namespace GAME
         public void GameStart()
         {
             status = GAME_STATUS.Play;
-            btnClick = true;
+            canTouchBlock = true;
 
             if (GameData.user.tutorialStep == TutorialStep.NotStart)
             {
@@ -143,7 +143,7 @@ namespace GAME
             {
                 yield return new WaitForSeconds(autoTime);
 
-                if (status != GAME_STATUS.Play || !btnClick) continue;
+                if (status != GAME_STATUS.Play || !canTouchBlock) continue;
 
                 var hintList = blockMgr.GetHintList();
                 OnClickBlock(hintList[UnityEngine.Random.Range(0, hintList.Count)]);
@@ -158,7 +158,7 @@ namespace GAME
             {
                 yield return new WaitForSeconds(hintCheckTick);
 
-                if (status == GAME_STATUS.Pause || btnClick == false) continue;
+                if (status == GAME_STATUS.Pause || canTouchBlock == false) continue;
 
                 hintCheckTime += hintCheckTick;
 
@@ -288,17 +288,17 @@ namespace GAME
         {
             if (IsFeverMode) blockMgr.PlayKoong();
 
-            if (blockMgr.GetHintList().Count != 0) btnClick = true;
+            if (blockMgr.GetHintList().Count != 0) canTouchBlock = true;
             else
             {
-                btnClick = false;
+                canTouchBlock = false;
                 Debug.LogError("블럭 색깔 바꾸기 문제 생긴듯 합니다. ");
             }
         }
 
         public void OnClickBlock(Block block)
         {
-            if (status != GAME_STATUS.Play || !btnClick) return;
+            if (status != GAME_STATUS.Play || !canTouchBlock) return;
 
             hintCheckTime = 0f;
 
@@ -324,7 +324,7 @@ namespace GAME
 
         void UseItem(Block itemBlock)
         {
-            btnClick = false;
+            canTouchBlock = false;
 
             if (itemBlock.Symbol == SYMBOL.EasyCombo)
             {
@@ -338,7 +338,7 @@ namespace GAME
 
         void RemoveBlock(List<Block> removeList)
         {
-            btnClick = false;
+            canTouchBlock = false;
 
             if (IsFeverMode)
             {
@@ -420,7 +420,7 @@ namespace GAME
 
             if (status != GAME_STATUS.Play) return;
 
-            btnClick = false;
+            canTouchBlock = false;
             blockMgr.SetVisiable(false);
 
             comboChecker.Pause();
@@ -442,7 +442,7 @@ namespace GAME
 
         public void OnClickRestart()
         {
-            btnClick = true;
+            canTouchBlock = true;
             blockMgr.SetVisiable(true);
             status = GAME_STATUS.Play;
         }
@@ -504,7 +504,7 @@ namespace GAME
         #region 게임 종료
         void GameOver()
         {
-            btnClick = false;
+            canTouchBlock = false;
             status = GAME_STATUS.GameOver;
             redWarning.SetActive(false);
             MainManager.isPopupAD = true;
