@@ -156,7 +156,7 @@ namespace Host
 			AddFadeUp(fx.powerUpObj, fx, "OnFinished");
 			UISprite sparkle = Build.Sprite("Sparkle", go.transform, "powerup_twinkle");
 			fx.twinkleAni = sparkle.gameObject.AddComponent<UISpriteAnimation>();
-			fx.twinkleAni.frames = new string[] { "powerup_twinkle_1", "powerup_twinkle_2", "powerup_twinkle_3" };
+			fx.twinkleAni.spriteNames = new string[] { "powerup_twinkle_1", "powerup_twinkle_2", "powerup_twinkle_3" };
 			fx.twinkleAni.loop = false;
 		}
 

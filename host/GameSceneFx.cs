@@ -1,4 +1,4 @@
-// Stand-in for the game's GameScene file (part two): the monsters with their HP bar, damage
+// Stand-in for the game's GameScene file, its monsters with their HP bar, damage
 // numbers, Ready/Go, the endings, the penguin's catch and the in-game tutorial.
 using UnityEngine;
 using GAME;
@@ -9,16 +9,16 @@ namespace Host
 	{
 		static void BuildMonsters(GameManager gm, ComboChecker combo, Transform ui)
 		{
-			Transform stage = Host.Build.Obj("MonsterArea", ui).transform;
-			stage.localPosition = new Vector3(0f, 330f, 0f);
+			Transform area = Host.Build.Obj("MonsterArea", ui).transform;
+			area.localPosition = new Vector3(0f, 330f, 0f);
 
-			MonsterMgr monsters = Host.Build.Add<MonsterMgr>("Monsters", stage);
+			MonsterMgr monsters = Host.Build.Add<MonsterMgr>("Monsters", area);
 			monsters.monsterPrefab = GamePrefabs.MonsterPrefab;
-			monsters.angryEmoticon = Host.Build.Hidden(Host.Build.Sprite("AngryMark", stage, "emoticon_angry").gameObject);
-			monsters.heartEmoticon = Host.Build.Hidden(Host.Build.Sprite("HeartMark", stage, "emoticon_heart").gameObject);
-			monsters.monNameLabel = Host.Build.Label("MonsterName", stage);
+			monsters.angryEmoticon = Host.Build.Hidden(Host.Build.Sprite("AngryMark", area, "emoticon_angry").gameObject);
+			monsters.heartEmoticon = Host.Build.Hidden(Host.Build.Sprite("HeartMark", area, "emoticon_heart").gameObject);
+			monsters.monNameLabel = Host.Build.Label("MonsterName", area);
 
-			AnimalHPBar hpBar = Host.Build.Add<AnimalHPBar>("HPBar", stage);
+			AnimalHPBar hpBar = Host.Build.Add<AnimalHPBar>("HPBar", area);
 			hpBar.transform.localPosition = new Vector3(0f, -150f, 0f);
 			hpBar.slider = Slider("HPGauge", hpBar, "hp_bar_bg", "hp_bar", 500);
 			hpBar.slider.value = 0f;
@@ -26,15 +26,15 @@ namespace Host
 			monsters.hpBar = hpBar;
 			gm.monsterMgr = monsters;
 
-			DamageEffectManager damages = Host.Build.Add<DamageEffectManager>("Damages", stage);
+			DamageEffectManager damages = Host.Build.Add<DamageEffectManager>("Damages", area);
 			damages.damagePrefab = GamePrefabs.DamageEffectPrefab;
-			damages.heartEffect = Host.Build.Hidden(Host.Build.Sprite("HeartEffect", stage, "heart_effect").gameObject);
+			damages.heartEffect = Host.Build.Hidden(Host.Build.Sprite("HeartEffect", area, "heart_effect").gameObject);
 			damages.comboChecker = combo;
 			gm.dmgMgr = damages;
 
 			// The penguin runs in, takes the caught animal and leaves; its steps are timed by
 			// CatchFXMgr's own routine, which then brings the next animal.
-			CatchFXMgr catchFx = Host.Build.Add<CatchFXMgr>("CatchFx", stage);
+			CatchFXMgr catchFx = Host.Build.Add<CatchFXMgr>("CatchFx", area);
 			catchFx.widget = catchFx.gameObject.AddComponent<UIWidget>();
 			catchFx.penguinPrefab = GamePrefabs.PenguinPrefab;
 			catchFx.monMgr = monsters;
@@ -61,10 +61,10 @@ namespace Host
 		}
 
 		// The clip's keys: "Ready" drops in, then "Go" takes its place.
-		static void ShowReadyGo(ReadyGo ready, bool go)
+		static void ShowReadyGo(ReadyGo ready, bool showGo)
 		{
-			ready.readySprite.gameObject.SetActive(!go);
-			ready.goSprite.gameObject.SetActive(go);
+			ready.readySprite.gameObject.SetActive(!showGo);
+			ready.goSprite.gameObject.SetActive(showGo);
 		}
 
 		static void BuildEffects(GameManager gm, Transform ui)

@@ -52,7 +52,7 @@ namespace Host
 			}
 			UISprite smoke = Host.Build.Sprite("Smoke", bg, "smoke_01");
 			UISpriteAnimation anim = smoke.gameObject.AddComponent<UISpriteAnimation>();
-			anim.frames = new string[] { "smoke_01", "smoke_02", "smoke_03", "smoke_04" };
+			anim.spriteNames = new string[] { "smoke_01", "smoke_02", "smoke_03", "smoke_04" };
 			anim.framesPerSecond = 6;
 			smoke.gameObject.AddComponent<SmokeFX>();
 		}

@@ -43,7 +43,7 @@ namespace Host
 			GoldsBomb bomb = sprite.gameObject.AddComponent<GoldsBomb>();
 			bomb.sprite = sprite;
 			bomb.ani = sprite.gameObject.AddComponent<UISpriteAnimation>();
-			bomb.ani.frames = new string[] { "coin_ani_01", "coin_ani_02", "coin_ani_03", "coin_ani_04", "coin_ani_05" };
+			bomb.ani.spriteNames = new string[] { "coin_ani_01", "coin_ani_02", "coin_ani_03", "coin_ani_04", "coin_ani_05" };
 			bomb.ani.framesPerSecond = 10;
 			bomb.ani.loop = false;
 			bomb.twAlpha = sprite.gameObject.AddComponent<TweenAlpha>();

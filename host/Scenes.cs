@@ -30,7 +30,7 @@ namespace Host
 				StrMgr.LoadStr();
 				GameData.LoadAll();
 			}
-			Player.LoadScene(scene);
+			Application.LoadLevel(scene);
 			Player.Frame();
 		}
 

@@ -101,7 +101,7 @@ public class MainJobTests
 	{
 		Fresh(setup);
 		Scenes.RegisterAll();
-		Player.LoadScene("MainScene");
+		Application.LoadLevel("MainScene");
 		Do("wait 1.2");
 	}
 
@@ -214,10 +214,10 @@ public class MainJobTests
 	[Fact]
 	public void Job03_StageSelect_BoostersFromStage5AddTheirCost()
 	{
-		int stage = GameData.stageInfo.GetStageData(6).gold;
-		int powerUp = GameData.itemInfo.GetItemCost((int)PuzzleItem.PowerUp, 6);
-		int bomb = GameData.itemInfo.GetItemCost((int)PuzzleItem.Bomb, 6);
-		int gold = stage + powerUp + bomb - 1;
+		int stageCost = GameData.stageInfo.GetStageData(6).gold;
+		int powerUpCost = GameData.itemInfo.GetItemCost((int)PuzzleItem.PowerUp, 6);
+		int bombCost = GameData.itemInfo.GetItemCost((int)PuzzleItem.Bomb, 6);
+		int gold = stageCost + powerUpCost + bombCost - 1;
 		FromTitle(() =>
 		{
 			GameData.inGameData.clearStage = 5;
@@ -230,7 +230,7 @@ public class MainJobTests
 		Do("wait 1.1");
 		Assert.True(Shown("PowerUpItem/Select"));
 		Assert.Equal(StrMgr.GetStr(39), Text("Boosters/Content"));
-		Assert.Equal(new LargeInt(gold - powerUp).ToSympleString().Trim(), Text("GoldLabel"));
+		Assert.Equal(new LargeInt(gold - powerUpCost).ToSympleString().Trim(), Text("GoldLabel"));
 
 		// Two boosters leave too little for the stage: the cost turns red, start is off.
 		Do("tap BombItem");
@@ -240,7 +240,7 @@ public class MainJobTests
 		Do("tap BombItem");
 		Do("tap StartBtn");
 		Assert.True(Shown("Game"));
-		Assert.Equal((LargeInt)(gold - stage - powerUp), GameData.user.gold);
+		Assert.Equal((LargeInt)(gold - stageCost - powerUpCost), GameData.user.gold);
 		Assert.True(GameData.inGameData.lastUseItem[(int)PuzzleItem.PowerUp]);
 	}
 

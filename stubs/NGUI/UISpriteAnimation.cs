@@ -1,12 +1,12 @@
 // Stand-in for NGUI's UISpriteAnimation: steps the sprite on its object through a list of sprite
 // names at framesPerSecond (real time). NGUI takes the list from the atlas by name prefix; with no
-// atlas here, the scene gives the names in frames.
+// atlas here, the scene gives the names in spriteNames.
 using UnityEngine;
 
 [RequireComponent(typeof(UISprite))]
 public class UISpriteAnimation : MonoBehaviour
 {
-	public string[] frames = new string[0];
+	public string[] spriteNames = new string[0];
 	public int framesPerSecond = 30;
 	public bool loop = true;
 
@@ -26,17 +26,17 @@ public class UISpriteAnimation : MonoBehaviour
 
 	void Update()
 	{
-		if (!mActive || frames.Length < 2 || framesPerSecond <= 0) return;
+		if (!mActive || spriteNames.Length < 2 || framesPerSecond <= 0) return;
 		mDelta += Time.unscaledDeltaTime;
 		float rate = 1f / framesPerSecond;
 		if (rate >= mDelta) return;
 		mDelta -= rate;
-		if (++mIndex >= frames.Length)
+		if (++mIndex >= spriteNames.Length)
 		{
 			mIndex = 0;
 			mActive = loop;
 		}
-		if (mActive) sprite.spriteName = frames[mIndex];
+		if (mActive) sprite.spriteName = spriteNames[mIndex];
 	}
 
 	public void Play()
@@ -49,6 +49,6 @@ public class UISpriteAnimation : MonoBehaviour
 		mActive = true;
 		mIndex = 0;
 		mDelta = 0f;
-		if (frames.Length > 0) sprite.spriteName = frames[0];
+		if (spriteNames.Length > 0) sprite.spriteName = spriteNames[0];
 	}
 }

@@ -31,8 +31,6 @@ namespace UnityEngine
 			return go;
 		}
 
-		public static void LoadScene(string name) { Load(name, false); }
-
 		// Destroys the scene objects (not DontDestroyOnLoad ones, unless additive) and builds the scene;
 		// what the builder makes wakes once the whole scene is there.
 		internal static bool Load(string name, bool additive)
